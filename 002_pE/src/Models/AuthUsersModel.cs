@@ -9,10 +9,26 @@ using pE.Services.GlobalState;
 using pE.Utility;
 namespace pE.Models;
 public class AuthUsersModel {
+	public int ID { get; set; }
 	[property: FakeProperty(DefaultValue = "DateTime.Now.ToUnixTime().ToString()")]
 	public string UnixTS { get; set; } = DateTime.Now.ToUnixTime().ToString();
+	public string EmailHash { get; set; } = "";
+	public string PasswordHash { get; set; } = "";
+	public bool active { get; set; }
+	public bool TermsAccepted { get; set; }
+	public string IdP { get; set; } = "";
+	public string IdPClientIdent { get; set; } = "";
+	public string IdPToken { get; set; } = "";
+	public string UserRole { get; set; } = "";
 	[property: FakeProperty(DefaultValue = "DateTime.Now.ToUnixTime()")]
 	public long LastUpdateUnixTS { get; set; } = DateTime.Now.ToUnixTime();
+	public int FailedLoginAttempts { get; set; }
+	public DateTimeOffset? LastLogin { get; set; }
+	public byte[]? otp { get; set; }
+	public bool Int__activateTask { get; set; }
+	public bool Int__MigrationToMSSQL { get; set; }
+	public bool Int__MigrationToSqLite { get; set; }
+	public int sorter { get; set; }
 	[property: FakeProperty(DefaultValue = "")]
 	public string FirstName { get; set; } = "";
 	[property: FakeProperty(DefaultValue = "")]

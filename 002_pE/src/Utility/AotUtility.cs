@@ -41,6 +41,7 @@ namespace pE.Utility
             else if (typeof(T) == typeof(pE.DbApp.Models.UserHairstyleModel)) typeInfo = JsonContext.Default.ListUserHairstyleModel;
             else if (typeof(T) == typeof(pE.DbApp.Models.WorktimeCompanyModel)) typeInfo = JsonContext.Default.ListWorktimeCompanyModel;
             else if (typeof(T) == typeof(pE.DbApp.Models.ChartHairstyleModel)) typeInfo = JsonContext.Default.ListChartHairstyleModel;
+            else if (typeof(T) == typeof(pE.DbApp.Models.BarberModel)) typeInfo = JsonContext.Default.ListBarberModel;
 
             // Reached for any T without a gate, including subclasses of a registered model, since
             // the comparison is exact type equality rather than assignability.

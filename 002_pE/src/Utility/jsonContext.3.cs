@@ -87,5 +87,7 @@ namespace pE.Utility
 	[JsonSerializable(typeof(List<DbApp.Models.WorktimeCompanyModel>))]
 	[JsonSerializable(typeof(DbApp.Models.ChartHairstyleModel))]
 	[JsonSerializable(typeof(List<DbApp.Models.ChartHairstyleModel>))]
+	[JsonSerializable(typeof(DbApp.Models.BarberModel))]
+	[JsonSerializable(typeof(List<DbApp.Models.BarberModel>))]
 	public partial class JsonContext : JsonSerializerContext;
 }

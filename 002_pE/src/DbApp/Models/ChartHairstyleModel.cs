@@ -3,6 +3,8 @@ using pE.Services.Dam;
 
 namespace pE.DbApp.Models {
     public class ChartHairstyleModel : IBasisModel, ICloneable {
+        public string DisplayName {get; set;} = string.Empty;
+
         /// <summary>
         /// Nullable, so it stays null until a total is assigned or deserialized.
         /// </summary>
@@ -13,7 +15,5 @@ namespace pE.DbApp.Models {
         public string UnixTS {get; set;}
 
         public object Clone() => MemberwiseClone();
-
-        public string DisplayName {get; set;} = string.Empty;
     }
 }

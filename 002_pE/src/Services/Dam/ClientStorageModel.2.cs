@@ -6,7 +6,7 @@ namespace pE.Services.Dam
     /// <summary>
     /// Represents the data structure used for client-side storage, primarily for Blazor Web App compatibility.
     /// </summary>
-    public class ClientStorageModel
+    public partial class ClientStorageModel
     {
 
         /// <summary>

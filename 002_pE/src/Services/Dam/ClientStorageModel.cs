@@ -24,7 +24,7 @@ namespace pE.Services.Dam;
 /// Load snapshot of one client machine, with readings taken at the start and end of a run so the
 /// two can be compared.
 /// </summary>
-public class ClientStorageModel {
+public partial class ClientStorageModel {
 	public int Senden { get; set; }
 	public int CpuUsageBegin { get; set; }
 	public int CpuUsageEnd { get; set; }

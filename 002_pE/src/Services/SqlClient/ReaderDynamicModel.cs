@@ -19,4 +19,6 @@ public class ReaderDynamicModel(
 	DbConnection? conn = null,
 	GlobalState.CommandBehaviorModel? cb = null
 ) : Service(cs, conn, cmd, cb) {
+	[System.Text.Json.Serialization.JsonConstructor]
+	public ReaderDynamicModel() : this(0) { }
 }

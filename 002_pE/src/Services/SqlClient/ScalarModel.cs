@@ -21,4 +21,6 @@ public class ScalarModel(
 	DbConnection? conn = null, 
 	GlobalState.CommandBehaviorModel? cb = null
 ) : Service(cs, conn, cmd, cb) {
+	[System.Text.Json.Serialization.JsonConstructor]
+	public ScalarModel() : this(0) { }
 }
