@@ -1,6 +1,5 @@
 // Stands in for the p11 library: these namespaces are imported by the program but nothing is used
 // from them; a namespace exists only while it holds a type.
-namespace p11.UI.Components { public static class Placeholder { } }
 namespace p11.UI.Components.Security { public static class Placeholder { } }
 namespace p11.UI.Filters { public static class Placeholder { } }
 namespace p11.Serializer { public static class Placeholder { } }
