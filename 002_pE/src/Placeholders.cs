@@ -8,3 +8,9 @@ namespace pE.Services.Dynamics { public static class Placeholder { } }
 namespace pE.Shared.Components { public static class Placeholder { } }
 namespace pE.Shared.Css { public static class Placeholder { } }
 namespace pE.Utility.LogHandlerService { public static class LogHandlerService { } }
+namespace pE.DbApp.Cache { public static class Placeholder { } }
+namespace pE.Services.Db { public static class Placeholder { } }
+namespace pE.Services.Repository { public static class Placeholder { } }
+namespace pE.Shared { public static class Placeholder { } }
+namespace pE.Components { public static class Placeholder { } }
+namespace pE.Techtonica { public static class Placeholder { } }

@@ -23,10 +23,11 @@ namespace Shared
 
         protected override void BuildRenderTree(RenderTreeBuilder __builder)
         {
-            // Only LOADED mounts the Router; RELOADING shows a spinner, and any other status,
-            // including the initial one, runs AppStartup.
+            // READY (startup has finished) and LOADED mount the Router; RELOADING shows a spinner,
+            // and any other status, including the initial one, runs AppStartup.
             switch (_appState.AppLoadingStatus)
             {
+                case APP_LOADING_STATUS.READY:
                 case APP_LOADING_STATUS.LOADED:
                     __builder.OpenComponent<Router>(0);
                     __builder.AddComponentParameter(1, "AppAssembly", typeof(MainLayout).Assembly);

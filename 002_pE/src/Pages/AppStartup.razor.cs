@@ -17,7 +17,7 @@ using System.Reflection;
 
 namespace pE.Pages
 {
-    public class AppStartup : ComponentBase
+    public class AppStartup : ComponentBase, IDisposable
     {
         [Inject] private IGlobalStateBase _globalState { get; set; }
         [Inject] private IGlobalStateInitializer _globalStateInitializer { get; set; }

@@ -18,7 +18,7 @@ namespace pE.Services.Authentication
     /// optional button; clicking or an external trigger clears the listed stored values, then logs
     /// out.
     /// </summary>
-    public class AuthenticationLogout : ComponentBase
+    public class AuthenticationLogout : ComponentBase, IDisposable
     {
         [Inject] NavigationManager _navigationManager { get; set; } = default!;
         [Inject] IAuthenticationBase _authentication { get; set; } = default!;

@@ -8,8 +8,13 @@ namespace pE.Services.GlobalState
     {
     }
 
+    /// <summary>
+    /// One translated text: Key is the English text, Value its translation.
+    /// </summary>
     public class TranslationEntryModel
     {
+        public string Key { get; set; } = "";
+        public string Value { get; set; } = "";
     }
 
     public class DownloadAppModel

@@ -8,7 +8,7 @@ namespace Extensions.Services.GlobalStateInitializer
     /// <summary>
     /// Makes sure global state is initialized once, outside any component scope.
     /// </summary>
-    public class GlobalStateInitializer
+    public class GlobalStateInitializer : IGlobalStateInitializer
     {
         private readonly IServiceProvider _provider;
 

@@ -1,0 +1,8 @@
+using pE.Services.AppInitializer;
+
+namespace Extensions.Services.AppInitializer
+{
+    public interface IAppInitializer : IAppInitializerBase
+    {
+    }
+}

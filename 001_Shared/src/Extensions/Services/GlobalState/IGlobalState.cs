@@ -1,0 +1,8 @@
+using pE.Services.GlobalState;
+
+namespace Extensions.Services.GlobalState
+{
+    public interface IGlobalState : IGlobalStateBase
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Microsoft.JSInterop;
+using pE.Services.Platform;
+
+namespace Extensions.Services.Platform
+{
+    public interface IPlatform : IPlatformBase
+    {
+    }
+
+    // Platform Service
+    public class Platform : PlatformBase, IPlatform
+    {
+        public Platform(IJSRuntime js) : base(js) { }
+    }
+}

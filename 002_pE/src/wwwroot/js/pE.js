@@ -1,0 +1,63 @@
+// The browser side of the pE framework: what its components call through IJSRuntime.
+window.pE_Common = {
+    debug: false,
+    setDebugMode: (enabled) => { window.pE_Common.debug = !!enabled; }
+};
+
+window.pE_Web = {
+    registerWebViewReadyCallback: (ref) => ref.invokeMethodAsync('OnWebViewReady'),
+    initialize: () => navigator.userAgent,
+    setRtl: (rtl) => { document.documentElement.dir = rtl ? 'rtl' : 'ltr'; },
+    storage: {
+        get: (key) => localStorage.getItem(key),
+        set: (key, value) => localStorage.setItem(key, value),
+        remove: (key) => localStorage.removeItem(key)
+    },
+    openUrl: (url) => { window.open(url, '_blank', 'noopener'); },
+    copyText: (text) => navigator.clipboard.writeText(text),
+    shareText: async (title, text) => {
+        if (navigator.share) await navigator.share({ title: title, text: text });
+        else await navigator.clipboard.writeText(text);
+    },
+    back: () => history.back(),
+    exit: () => window.close(),
+    // A browser has no device back button: Escape asks the app to go back.
+    registerBack: (ref) => {
+        window.pE_Web._backRef = ref;
+        if (window.pE_Web._backKey) return;
+        window.pE_Web._backKey = (e) => {
+            if (e.key === 'Escape' && window.pE_Web._backRef) window.pE_Web._backRef.invokeMethodAsync('HandleNativeBack', history.length > 1);
+        };
+        document.addEventListener('keydown', window.pE_Web._backKey);
+    },
+    cloudConnectivity: {
+        init: (ref) => {
+            window.pE_Web.cloudConnectivity.dispose();
+            const online = () => ref.invokeMethodAsync('OnBrowserInternetChanged', true);
+            const offline = () => ref.invokeMethodAsync('OnBrowserInternetChanged', false);
+            window.addEventListener('online', online);
+            window.addEventListener('offline', offline);
+            window.pE_Web.cloudConnectivity._handlers = [online, offline];
+        },
+        dispose: () => {
+            const h = window.pE_Web.cloudConnectivity._handlers;
+            if (!h) return;
+            window.removeEventListener('online', h[0]);
+            window.removeEventListener('offline', h[1]);
+            window.pE_Web.cloudConnectivity._handlers = null;
+        }
+    },
+    submitLogoutForm: () => {
+        const form = document.getElementById('LogoutForm');
+        if (window.p11LibInternal) window.p11LibInternal.log('Auth', form ? 'Submitting logout form' : 'Logout form not found');
+        if (form) form.submit();
+    },
+    notifications: {
+        dispose: () => { }
+    },
+    otpFocus: {
+        focusElement: (el) => el && el.focus(),
+        focusNext: (el) => { const next = el && el.nextElementSibling; if (next) next.focus(); },
+        focusPrev: (el) => { const prev = el && el.previousElementSibling; if (prev) prev.focus(); }
+    }
+};
