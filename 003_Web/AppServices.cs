@@ -4,7 +4,6 @@ using Extensions.Services.AppState;
 using Extensions.Services.GlobalState;
 using Extensions.Services.GlobalStateInitializer;
 using Extensions.Services.Platform;
-using Microsoft.AspNetCore.Authentication.Cookies;
 using p11.UI.Services;
 using pE.Services.AppInitializer;
 using pE.Services.AppState;
@@ -19,11 +18,7 @@ public static class AppServices
 {
     public static IServiceCollection AddAppServices(this IServiceCollection services)
     {
-        services.AddRazorComponents().AddInteractiveServerComponents();
         services.AddHttpClient();
-        services.AddAuthentication(CookieAuthenticationDefaults.AuthenticationScheme).AddCookie();
-        services.AddAuthorization();
-        services.AddCascadingAuthenticationState();
 
         // p11
         services.AddScoped<EventStateService>();

@@ -7,6 +7,10 @@ using pMunus.Web.Components;
 var builder = WebApplication.CreateBuilder(args);
 // The static files of the class libraries (_content/...) are served from the build output too.
 builder.WebHost.UseStaticWebAssets();
+builder.Services.AddRazorComponents().AddInteractiveServerComponents();
+builder.Services.AddAuthentication(CookieAuthenticationDefaults.AuthenticationScheme).AddCookie();
+builder.Services.AddAuthorization();
+builder.Services.AddCascadingAuthenticationState();
 builder.Services.AddAppServices();
 
 var app = builder.Build();
