@@ -11,6 +11,7 @@ using pE.Services.Authentication;
 using pE.Services.Dam;
 using pE.Services.GlobalState;
 using pE.Services.Platform;
+using Shared.Services.Db;
 
 namespace pMunus.Web;
 
@@ -44,6 +45,18 @@ public static class AppServices
         services.AddScoped<IPlatformBase>(sp => sp.GetRequiredService<Platform>());
         services.AddScoped<IDamBase, DamBase>();
         services.AddScoped<IAuthenticationBase, AuthenticationBase>();
+
+        // The shop's data services
+        services.AddScoped<Appointment>();
+        services.AddScoped<AuthUsersExtend>();
+        services.AddScoped<Barber>();
+        services.AddScoped<Gallery>();
+        services.AddScoped<Hairstyle>();
+        services.AddScoped<News>();
+        services.AddScoped<UserHairstyle>();
+        services.AddScoped<WorktimeCompany>();
+        services.AddScoped<AbsenceCompany>();
+        services.AddScoped<AbsenceReason>();
         return services;
     }
 }

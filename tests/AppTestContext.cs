@@ -16,17 +16,27 @@ public class AppTestContext : BunitContext
     public AppTestContext(Dictionary<string, string?>? settings = null, HttpMessageHandler? webApi = null)
     {
         JSInterop.Mode = JSRuntimeMode.Loose;
-        Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(settings ?? new()
-        {
-            ["WebApi:Url"] = "http://127.0.0.1:9/",
-            ["WebApi:Endpoints:endpoint_AuthHub"] = "authhub",
-        }).Build());
+        Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(settings ?? WebApiSettings("http://127.0.0.1:9/")).Build());
         Services.AddAppServices();
         if (webApi != null)
             Services.AddHttpClient(Microsoft.Extensions.Options.Options.DefaultName).ConfigurePrimaryHttpMessageHandler(() => webApi);
         AddAuthorization();
         SetRendererInfo(new RendererInfo("Static", false));
     }
+
+    /// <summary>The web API settings of appsettings.json, at another address.</summary>
+    public static Dictionary<string, string?> WebApiSettings(string url) => new()
+    {
+        ["WebApi:Url"] = url,
+        ["WebApi:Endpoints:endpoint_SetData"] = "api/SetData",
+        ["WebApi:Endpoints:endpoint_GetScalar"] = "api/GetScalar",
+        ["WebApi:Endpoints:endpoint_GetRows"] = "api/GetRows",
+        ["WebApi:Endpoints:endpoint_ExcelLang"] = "api/ExcelLang",
+        ["WebApi:Endpoints:endpoint_GetTokenDataTPCuser"] = "api/GetTokenDataTPCuser",
+        ["WebApi:Endpoints:endpoint_ChangePassword"] = "api/ChangePassword",
+        ["WebApi:Endpoints:endpoint_Feedback"] = "api/Feedback",
+        ["WebApi:Endpoints:endpoint_AuthHub"] = "authhub",
+    };
 
     public IAppStateBase AppState => Services.GetRequiredService<IAppStateBase>();
 

@@ -1,0 +1,16 @@
+// Stands in for the program's cloud web API, which cannot be had: the endpoints the app calls,
+// answered from SQLite. Address and database come from appsettings.json.
+using WebApi;
+
+var builder = WebApplication.CreateBuilder(args);
+builder.Services.AddSingleton<Database>();
+builder.Services.AddSingleton<Cases>();
+
+var app = builder.Build();
+app.Services.GetRequiredService<Database>();
+
+app.MapPost("/api/SetData", (Dictionary<string, string> parameters, Cases cases) => cases.Scalar(parameters));
+app.MapPost("/api/GetScalar", (Dictionary<string, string> parameters, Cases cases) => cases.Scalar(parameters));
+app.MapPost("/api/GetRows", (Dictionary<string, string> parameters, Cases cases) => cases.Rows(parameters));
+
+app.Run();
