@@ -1,4 +1,5 @@
 using Bunit;
+using Bunit.TestDoubles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -20,7 +21,7 @@ public class AppTestContext : BunitContext
         Services.AddAppServices();
         if (webApi != null)
             Services.AddHttpClient(Microsoft.Extensions.Options.Options.DefaultName).ConfigurePrimaryHttpMessageHandler(() => webApi);
-        AddAuthorization();
+        Auth = AddAuthorization();
         SetRendererInfo(new RendererInfo("Static", false));
     }
 
@@ -35,8 +36,11 @@ public class AppTestContext : BunitContext
         ["WebApi:Endpoints:endpoint_GetTokenDataTPCuser"] = "api/GetTokenDataTPCuser",
         ["WebApi:Endpoints:endpoint_ChangePassword"] = "api/ChangePassword",
         ["WebApi:Endpoints:endpoint_Feedback"] = "api/Feedback",
+        ["WebApi:Endpoints:endpoint_CheckToken"] = "api/CheckToken",
         ["WebApi:Endpoints:endpoint_AuthHub"] = "authhub",
     };
+
+    public BunitAuthorizationContext Auth { get; }
 
     public IAppStateBase AppState => Services.GetRequiredService<IAppStateBase>();
 

@@ -5,6 +5,8 @@ using WebApi;
 var builder = WebApplication.CreateBuilder(args);
 builder.Services.AddSingleton<Database>();
 builder.Services.AddSingleton<Cases>();
+builder.Services.AddSingleton<SignIn>();
+builder.Services.AddSignalR();
 
 var app = builder.Build();
 app.Services.GetRequiredService<Database>();
@@ -12,5 +14,11 @@ app.Services.GetRequiredService<Database>();
 app.MapPost("/api/SetData", (Dictionary<string, string> parameters, Cases cases) => cases.Scalar(parameters));
 app.MapPost("/api/GetScalar", (Dictionary<string, string> parameters, Cases cases) => cases.Scalar(parameters));
 app.MapPost("/api/GetRows", (Dictionary<string, string> parameters, Cases cases) => cases.Rows(parameters));
+
+app.MapPost("/api/GetTokenDataTPCuser", (Dictionary<string, string> request, SignIn signIn) => signIn.Token(request));
+app.MapPost("/api/CheckToken", (Dictionary<string, string> request, SignIn signIn) =>
+    signIn.CheckToken(request) is { } user ? Results.Ok(user) : Results.Unauthorized());
+app.MapGet("/api/ExcelLang", (string language) => Translations.Of(language));
+app.MapHub<AuthHub>("/authhub");
 
 app.Run();

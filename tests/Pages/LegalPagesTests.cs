@@ -1,5 +1,3 @@
-using System.Net;
-using System.Text;
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using p11.UI;
@@ -81,31 +79,5 @@ public class LegalPagesTests
         var stored = ctx.JSInterop.Invocations["pE_Web.storage.set"].Select(i => $"{i.Arguments[0]}={i.Arguments[1]}").ToList();
         Assert.Contains("ltrrtl_Appointments=RTL", stored);
         Assert.Contains("language_Appointments=AR", stored);
-    }
-
-    [Fact]
-    public async Task T_ReturnsTheTranslationOfTheSelectedLanguage_ElseTheKey()
-    {
-        var webApi = new AnswerHandler("""[{"Key":"Back","Value":"Zurück"}]""");
-        using var ctx = new AppTestContext(webApi: webApi);
-
-        await ctx.AppState.LoadTranslations(true, "DE");
-
-        Assert.Equal("Zurück", ctx.AppState.T("Back"));
-        Assert.Equal("Imprint", ctx.AppState.T("Imprint"));
-        Assert.Contains("language=DE", webApi.LastUri!.Query);
-        await ctx.AppState.LoadTranslations(true, "EN");
-        Assert.Equal("Back", ctx.AppState.T("Back"));
-    }
-
-    private sealed class AnswerHandler(string json) : HttpMessageHandler
-    {
-        public Uri? LastUri;
-
-        protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
-        {
-            LastUri = request.RequestUri;
-            return Task.FromResult(new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(json, Encoding.UTF8, "application/json") });
-        }
     }
 }

@@ -4,7 +4,7 @@ CREATE TABLE IF NOT EXISTS AuthUsers (
     EmailHash TEXT NOT NULL, PasswordHash TEXT NOT NULL, active INTEGER NOT NULL DEFAULT 1,
     TermsAccepted INTEGER NOT NULL DEFAULT 0, IdP TEXT NOT NULL DEFAULT 'jaltetor', IdPClientIdent TEXT, IdPToken TEXT,
     UserRole TEXT NOT NULL DEFAULT 'customer', LastUpdateUnixTS INTEGER, FailedLoginAttempts INTEGER NOT NULL DEFAULT 0,
-    LastLogin TEXT, otp TEXT, OtpBackupCode TEXT, sorter INTEGER NOT NULL DEFAULT 0);
+    LastLogin TEXT, LockedUntil TEXT, otp TEXT, OtpBackupCode TEXT, sorter INTEGER NOT NULL DEFAULT 0);
 CREATE TABLE IF NOT EXISTS AuthUsersExtend (
     ID INTEGER PRIMARY KEY AUTOINCREMENT, UnixTS TEXT NOT NULL UNIQUE, DisplayName TEXT, Details TEXT, Phone TEXT,
     ActiveUntilDate TEXT, Std_WorkDayTime TEXT, UserRole TEXT, imgJpeg TEXT, imgJpegThumbnail TEXT, AuthUsers_UnixTS TEXT,

@@ -1,9 +1,11 @@
 -- Stands in for the cloud web API's data: a shop to try. Passwords: customer, barber, admin
 -- (hashed as SHA-256 of "UnixTS:password"; EmailHash is SHA-256 of the lower-case account).
-INSERT INTO AuthUsers (UnixTS, Account, EmailHash, PasswordHash, UserRole, TermsAccepted) VALUES
-    ('1700000000001', 'customer@example.com', 'e233d4a29013e9d87150c6237c6777bedf379ebf1acdc5d6126fec7e8bb74fb5', '281ede2307b57fc4b73a80c75fbe4b828feb91f201966d12d407bd823ff4407f', 'customer', 0),
-    ('1700000000002', 'alex@example.com', '6db61e6dcbcf2390e4a46af426f26a133a3bee45021422fc7ae86e9136f14110', 'e3864d85b7177ece39b2f6219a22456493ab433c0e7511a8a38307ef9f536234', 'barber', 1),
-    ('1700000000003', 'admin@example.com', '258d8dc916db8cea2cafb6c3cd0cb0246efe061421dbd83ec3a350428cabda4f', '5c6c92f55c4358090b7a6f34ef41b3a3037bafc3695628bab1606adf3e7fee17', 'admin', 1);
+-- The admin signs in with a one-time code of the authenticator secret JBSWY3DPEHPK3PXP
+-- (backup code ADMIN-BACKUP).
+INSERT INTO AuthUsers (UnixTS, Account, EmailHash, PasswordHash, UserRole, TermsAccepted, otp, OtpBackupCode) VALUES
+    ('1700000000001', 'customer@example.com', 'e233d4a29013e9d87150c6237c6777bedf379ebf1acdc5d6126fec7e8bb74fb5', '281ede2307b57fc4b73a80c75fbe4b828feb91f201966d12d407bd823ff4407f', 'customer', 0, NULL, NULL),
+    ('1700000000002', 'alex@example.com', '6db61e6dcbcf2390e4a46af426f26a133a3bee45021422fc7ae86e9136f14110', 'e3864d85b7177ece39b2f6219a22456493ab433c0e7511a8a38307ef9f536234', 'barber', 1, NULL, NULL),
+    ('1700000000003', 'admin@example.com', '258d8dc916db8cea2cafb6c3cd0cb0246efe061421dbd83ec3a350428cabda4f', '5c6c92f55c4358090b7a6f34ef41b3a3037bafc3695628bab1606adf3e7fee17', 'admin', 1, 'JBSWY3DPEHPK3PXP', 'ADMIN-BACKUP');
 
 INSERT INTO AuthUsersExtend (UnixTS, DisplayName, Details, Phone, UserRole, imgJpegThumbnail, AuthUsers_UnixTS) VALUES
     ('1700000000101', 'Alex', 'Classic cuts and fades', '+381 11 000 001', 'barber', '', '1700000000002'),

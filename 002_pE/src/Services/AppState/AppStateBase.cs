@@ -1,6 +1,9 @@
+using System.Security.Claims;
+using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 using p11.UI;
 using p11.UI.Services;
+using pE.Services.Authentication;
 using pE.Services.GlobalState;
 using pE.Services.Platform;
 using pE.Utility;
@@ -35,11 +38,18 @@ namespace pE.Services.AppState
         public bool IsCloudConnected { get; private set; }
         public bool IsInternetConnected => IsCloudConnected;
         public bool IsAppInitialized { get; private set; }
-        public virtual bool IsAuthenticated => false;
-        public virtual string UnixTS => "";
-        public virtual string UserRole => "";
-        public virtual string IdP => "";
-        public virtual string SecureStorageID => "";
+        public bool IsAuthenticated => User.Identity?.IsAuthenticated == true;
+        /// <summary>The signed-in user's key; empty when signed out.</summary>
+        public string UnixTS => User.FindFirst(ClaimTypes.NameIdentifier)?.Value ?? "";
+        public string UserRole => User.FindFirst(ClaimTypes.Role)?.Value ?? "";
+        public string IdP => User.FindFirst(AuthenticationBase.IdPClaim)?.Value ?? "";
+        /// <summary>Keeps the values of different users apart in the browser's storage.</summary>
+        public string SecureStorageID => UnixTS;
+
+        /// <summary>The user of the sign-in cookie, as the circuit received it.</summary>
+        private ClaimsPrincipal User =>
+            _serviceProvider.GetService<AuthenticationStateProvider>()?.GetAuthenticationStateAsync() is { IsCompletedSuccessfully: true } state
+                ? state.Result.User : new ClaimsPrincipal();
 
         private bool _isRootPageLoaded;
         public bool IsRootPageLoaded

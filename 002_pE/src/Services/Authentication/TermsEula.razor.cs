@@ -33,6 +33,12 @@ namespace pE.Services.Authentication
         [Parameter] public bool IsAcceptButtonHidden { get; set; } = false;
         [Parameter] public bool IsInitiallyOpen { get; set; } = false;
         [Parameter] public Action<bool>? OnResult { get; set; }
+        /// <summary>Accept saves the acceptance of the signed-in user before it reports true.</summary>
+        [Parameter] public bool SaveDirectly { get; set; }
+        /// <summary>The texts can only be read: no Accept and Cancel buttons.</summary>
+        [Parameter] public bool IsReadOnly { get; set; }
+        [Parameter] public bool ShowButtons { get; set; } = true;
+        [Inject] pE.Services.Dam.IDamBase _dam { get; set; } = default!;
         /// <summary>
         /// Not a [Parameter], so a parent cannot set it; it is filled in OnParametersSetAsync and
         /// changed by the select.
@@ -163,7 +169,7 @@ namespace pE.Services.Authentication
                 __builder.CloseComponent();
             }
 
-            if (!IsAcceptButtonHidden)
+            if (!IsAcceptButtonHidden && ShowButtons && !IsReadOnly)
             {
                 __builder.OpenElement(62, "div");
                 __builder.AddAttribute(63, "class", "d-flex flex-column gap-2 mt-3");
@@ -229,6 +235,15 @@ namespace pE.Services.Authentication
             // The short delay makes the handler yield once before OnResult runs. OnResult is a
             // plain Action, so the parent's own state change is not awaited here.
             await Task.Delay(10);
+            if (SaveDirectly)
+            {
+                var saved = await _dam.Save(new Dictionary<string, string> { { "@Case_", "UpdateTermsAccepted>>AuthUsers" }, { "@UnixTS", _appState.UnixTS } });
+                if (!string.IsNullOrEmpty(saved.out_err))
+                {
+                    await _messageBoxService.ShowOkAsync(_appState.T("Error"), _appState.T(Appl.DefaultErrorText) + " " + saved.out_err);
+                    return;
+                }
+            }
             // Accept reports true and Cancel reports false. Without an OnResult handler the
             // buttons do nothing.
             OnResult?.Invoke(true);

@@ -47,6 +47,7 @@ window.pE_Web = {
             window.pE_Web.cloudConnectivity._handlers = null;
         }
     },
+    submitForm: (id) => { const form = document.getElementById(id); if (form) form.submit(); },
     submitLogoutForm: () => {
         const form = document.getElementById('LogoutForm');
         if (window.p11LibInternal) window.p11LibInternal.log('Auth', form ? 'Submitting logout form' : 'Logout form not found');
@@ -57,7 +58,8 @@ window.pE_Web = {
     },
     otpFocus: {
         focusElement: (el) => el && el.focus(),
-        focusNext: (el) => { const next = el && el.nextElementSibling; if (next) next.focus(); },
-        focusPrev: (el) => { const prev = el && el.previousElementSibling; if (prev) prev.focus(); }
+        // The caller hands over the box to move to.
+        focusNext: (el) => el && el.focus(),
+        focusPrev: (el) => el && el.focus()
     }
 };

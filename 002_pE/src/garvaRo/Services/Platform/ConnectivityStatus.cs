@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
-using garvaRo.Services.AppState;
+using pE.Services.AppState;
 
 namespace garvaRo.Services.Platform;
 

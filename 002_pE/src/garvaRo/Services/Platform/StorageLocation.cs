@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using garvaRo.Services.AppState;
+using pE.Services.AppState;
 
 namespace garvaRo.Services.Platform;
 
