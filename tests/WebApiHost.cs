@@ -27,6 +27,7 @@ public sealed class WebApiHost : WebApplicationFactory<WebApi.Cases>
     protected override void ConfigureWebHost(IWebHostBuilder builder)
     {
         builder.UseContentRoot(AppContext.BaseDirectory);
+        builder.UseShutdownTimeout(TimeSpan.FromSeconds(1));
         builder.UseSetting("ConnectionStrings:WebApi", $"Data Source={_file};Pooling=False");
         builder.UseSetting("Kestrel:Endpoints:Http:Url", "http://127.0.0.1:0");
     }

@@ -47,6 +47,7 @@ namespace pE.Pages
         private List<HoursModel> HoursUntil = new();
         private SelectedHoursPerDayModel SelectedHoursPerDay = new();
         private List<DayModel> Days = new();
+        private List<TimeSlotsModel>? _importedList;
         private DateTime? WeekPickerFrom { get; set; }
         private DateTime? WeekPickerTo { get; set; }
         private Guid _idGuid = Guid.NewGuid();
@@ -548,7 +549,7 @@ namespace pE.Pages
                                 __builder.AddAttribute(251, "class", "m-0");
                                 __builder.OpenComponent<P11Checkbox<bool>>(252);
                                 __builder.AddComponentParameter(253, "Style", (object?)("width: 31px; height: 17px; margin-bottom: 3px;")!);
-                                __builder.AddComponentParameter(254, "AriaLabel", (object?)(itemDay.Int__CurrentSelectedButton.SlotStatusClone[index + 6].ToString() + ":" + ((index + 1) * TimeSlot))!);
+                                __builder.AddComponentParameter(254, "AriaLabel", (object?)(itemDay.Int__CurrentSelectedButton.SlotStatusClone[index + 6].ToString() + ":" + ((index + 7) * TimeSlot))!);
                                 __builder.AddComponentParameter(255, "Checked", (object?)(itemDay.Int__CurrentSelectedButton.SlotStatusClone[index + 6])!);
                                 __builder.AddComponentParameter(256, "CheckedChanged", (object?)(EventCallback.Factory.Create<bool>(this, RuntimeHelpers.CreateInferredEventCallback(this, __value => itemDay.Int__CurrentSelectedButton.SlotStatusClone[index + 6] = __value, itemDay.Int__CurrentSelectedButton.SlotStatusClone[index + 6])))!);
                                 __builder.CloseComponent();
@@ -679,8 +680,10 @@ namespace pE.Pages
             // An empty or null ImportList leaves the current days as they are.
             // TransformTimeSlotsToDays relies on this because it reads the first element
             // unguarded.
-            if (ImportList != null && ImportList.Count > 0)
+            // A list is imported once, so a parent that renders again keeps the edits.
+            if (ImportList != null && ImportList.Count > 0 && !ReferenceEquals(ImportList, _importedList))
             {
+                _importedList = ImportList;
                 await TransformTimeSlotsToDays(ImportList);
             }
             await base.OnParametersSetAsync();

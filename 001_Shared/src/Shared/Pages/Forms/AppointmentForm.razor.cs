@@ -216,11 +216,11 @@ namespace Shared.Pages.Forms
 
         string FormatSlotToTime(int slot)
         {
-            // each slot is 5 minutes, slot 1 starts at 00:00
-            int minutes = (slot - 1) * 5;
+            // each slot is 5 minutes, slot 0 starts at 00:00
+            int minutes = slot * 5;
             int h = minutes / 60;
             int m = minutes % 60;
-            // The hour is not wrapped at 24, so slot 289 gives 1440 minutes, which shows as
+            // The hour is not wrapped at 24, so slot 288 gives 1440 minutes, which shows as
             // "24:00".
             return $"{h:D2}:{m:D2}";
         }

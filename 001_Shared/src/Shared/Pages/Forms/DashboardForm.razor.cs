@@ -81,8 +81,7 @@ namespace Shared.Pages.Forms
 
 
         /// <summary>
-        /// Only OccupancyPercentage is read, by the progress bar width. Nothing here assigns it, so
-        /// the bar follows its default rather than TotalPercentage.
+        /// Not read: the progress bar width follows TotalPercentage.
         /// </summary>
         private DashboardOverviewModel stats = new DashboardOverviewModel();
         /// <summary>

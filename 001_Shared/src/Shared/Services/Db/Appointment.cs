@@ -241,7 +241,7 @@ namespace Shared.Services.Db
                 // DateTime.Now is the local clock, so the day boundary follows the device's time
                 // zone.
                 DateTime now = DateTime.Now;
-                DateTime periodDate = now.AddDays(-Period);
+                DateTime periodDate = Period == 0 ? DateTime.MinValue : now.AddDays(1 - Period);
 
                 var scalarParams = new Dictionary<string, string>
                 {
@@ -285,7 +285,7 @@ namespace Shared.Services.Db
                 }
 
                 DateTime now = DateTime.Now;
-                DateTime periodDate = now.AddDays(-Period);
+                DateTime periodDate = Period == 0 ? DateTime.MinValue : now.AddDays(1 - Period);
 
                 var scalarParams = new Dictionary<string, string>
                 {

@@ -134,9 +134,9 @@ public class WorktimeCompany {
     return result ?? new();
   }
   /// <summary>
-  /// The cutoff is the local date Period days before today, without the time of day; for example,
-  /// with Period 7 on 2024-03-10 the query gets "2024-03-03". A negative Period moves the cutoff
-  /// into the future.
+  /// The cutoff is the first local date of the last Period days, today included, without the time
+  /// of day; for example, with Period 7 on 2024-03-10 the query gets "2024-03-04", and Period 0
+  /// (all time) gets "0001-01-01". A negative Period moves the cutoff into the future.
   /// </summary>
   public async Task<ReadModel<WorktimeCompanyModel>> LoadByPeriod(string AuthUsersExtend_UnixTS, int Period) {
     ReadModel<WorktimeCompanyModel> result = new();
@@ -145,7 +145,7 @@ public class WorktimeCompany {
       // DateTime.Now uses the server's local time zone, so near midnight the cutoff date depends
       // on where this code runs.
       DateTime dt_now = DateTime.Now;
-      DateTime dt = dt_now.AddDays(-Period);
+      DateTime dt = Period == 0 ? DateTime.MinValue : dt_now.AddDays(1 - Period);
 
       var sqlParameters = new Dictionary<string, string> {
         ["@Case_"] = "Select>>WorktimeCompanyByPeriod",
