@@ -37,6 +37,7 @@ public class AppTestContext : BunitContext
         ["WebApi:Endpoints:endpoint_ChangePassword"] = "api/ChangePassword",
         ["WebApi:Endpoints:endpoint_Feedback"] = "api/Feedback",
         ["WebApi:Endpoints:endpoint_CheckToken"] = "api/CheckToken",
+        ["WebApi:Endpoints:endpoint_Authorizedconnection"] = "api/Authorizedconnection",
         ["WebApi:Endpoints:endpoint_AuthHub"] = "authhub",
     };
 

@@ -18,6 +18,8 @@ app.MapPost("/api/GetRows", (Dictionary<string, string> parameters, Cases cases)
 app.MapPost("/api/GetTokenDataTPCuser", (Dictionary<string, string> request, SignIn signIn) => signIn.Token(request));
 app.MapPost("/api/CheckToken", (Dictionary<string, string> request, SignIn signIn) =>
     signIn.CheckToken(request) is { } user ? Results.Ok(user) : Results.Unauthorized());
+app.MapPost("/api/ChangePassword", (Dictionary<string, string> request, SignIn signIn) => signIn.ChangePassword(request));
+app.MapPost("/api/Authorizedconnection", (Dictionary<string, string> request, SignIn signIn) => signIn.GenerateOtp(request));
 app.MapGet("/api/ExcelLang", (string language) => Translations.Of(language));
 app.MapHub<AuthHub>("/authhub");
 

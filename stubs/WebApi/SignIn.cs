@@ -58,6 +58,39 @@ public sealed class SignIn(Database database)
             """, new Dictionary<string, string> { ["@UnixTS"] = request.GetValueOrDefault("UnixTS") ?? "", ["@WebApiToken"] = request.GetValueOrDefault("WebApiToken") ?? "" }).FirstOrDefault();
     }
 
+    /// <summary>
+    /// The account's new password, when the current one is right; the answer in out_value_str is
+    /// "updated:UnixTS", or "not_updated:-1:-1" for an account of another identity provider.
+    /// </summary>
+    public ScalarAnswer ChangePassword(Dictionary<string, string> request)
+    {
+        using var connection = database.Open();
+        var user = Database.Rows(connection, "SELECT UnixTS, PasswordHash, IdP FROM AuthUsers WHERE UnixTS = @UnixTS AND EmailHash = @EmailHash",
+            new Dictionary<string, string> { ["@UnixTS"] = request.GetValueOrDefault("@UnixTS") ?? "", ["@EmailHash"] = Cases.EmailHash(request.GetValueOrDefault("@EmailHash") ?? "") }).FirstOrDefault();
+        if (user == null) return new ScalarAnswer("", "not_found:-1:-1");
+        if ((string?)user["IdP"] != "jaltetor") return new ScalarAnswer("", "not_updated:-1:-1");
+        string unixTS = (string)user["UnixTS"]!;
+        if ((string?)user["PasswordHash"] != Cases.PasswordHash(unixTS, request.GetValueOrDefault("@PasswordHash") ?? "")) return new ScalarAnswer("", "wrong_password:-1:-1");
+        Database.Command(connection, "UPDATE AuthUsers SET PasswordHash = @Hash WHERE UnixTS = @UnixTS",
+            new Dictionary<string, string> { ["@UnixTS"] = unixTS, ["@Hash"] = Cases.PasswordHash(unixTS, request.GetValueOrDefault("@PasswordHashNew") ?? "") }).ExecuteNonQuery();
+        return new ScalarAnswer("", "updated:" + unixTS, true);
+    }
+
+    /// <summary>A new authenticator secret for the user, kept with the backup code that resets it.</summary>
+    public Dictionary<string, string> GenerateOtp(Dictionary<string, string> request)
+    {
+        if (string.IsNullOrEmpty(request.GetValueOrDefault("OtpBackupCode"))) return new() { ["err"] = "empty_secret" };
+        using var connection = database.Open();
+        var values = new Dictionary<string, string>
+        {
+            ["@UnixTS"] = request.GetValueOrDefault("AuthUsers_UnixTS") ?? "",
+            ["@Secret"] = Base32Encoding.ToString(RandomNumberGenerator.GetBytes(20)),
+            ["@Backup"] = request["OtpBackupCode"],
+        };
+        int updated = Database.Command(connection, "UPDATE AuthUsers SET otp = @Secret, OtpBackupCode = @Backup WHERE UnixTS = @UnixTS", values).ExecuteNonQuery();
+        return updated == 1 ? new() { ["secret"] = values["@Secret"], ["err"] = "" } : new() { ["err"] = "no_userid" };
+    }
+
     /// <summary>A failed attempt counts; the fifth in a row locks the account for a while.</summary>
     private static Dictionary<string, string> Failed(Microsoft.Data.Sqlite.SqliteConnection connection, Dictionary<string, string> keys, string error)
     {

@@ -3,6 +3,7 @@ using System.Text.Json;
 using pE.Models;
 using pE.Services.Dam;
 using pE.Services.GlobalState;
+using pE.Services.SqlClient;
 using pE.Utility;
 
 namespace pE.Services.Authentication
@@ -22,6 +23,8 @@ namespace pE.Services.Authentication
         Task<ClientStorageModel> Login(LoginModel login);
         /// <summary>The user a ticket belongs to; null when the web API does not know the ticket.</summary>
         Task<AuthUsersModel?> CheckToken(AuthTicketDto ticket);
+        /// <summary>The web API's answer in out_value_str: "updated:..." or "not_updated:-1:-1" for another identity provider.</summary>
+        Task<ScalarModel> ChangePassword(Dictionary<string, string> parameters, string password, string newPassword, string account);
         Task Logout();
     }
 
@@ -65,6 +68,19 @@ namespace pE.Services.Authentication
             var request = new Dictionary<string, string> { ["WebApiToken"] = ticket.WebApiToken ?? "", ["UnixTS"] = ticket.UnixTS ?? "" };
             using var response = await _httpClientFactory.CreateClient().PostAsJsonAsync(_globalState.jaltetorWebApi.url_CheckToken, request, JsonContext.Default.DictionaryStringString);
             return response.IsSuccessStatusCode ? await response.Content.ReadFromJsonAsync(JsonContext.Default.AuthUsersModel) : null;
+        }
+
+        public async Task<ScalarModel> ChangePassword(Dictionary<string, string> parameters, string password, string newPassword, string account)
+        {
+            try
+            {
+                using var response = await _httpClientFactory.CreateClient().PostAsJsonAsync(_globalState.jaltetorWebApi.url_ChangePassword, parameters, JsonContext.Default.DictionaryStringString);
+                return await response.Content.ReadFromJsonAsync(JsonContext.Default.ScalarModel) ?? new ScalarModel { out_err = MSG_CODES.no_result.ToString() };
+            }
+            catch (Exception ex) when (ex is HttpRequestException or JsonException or TaskCanceledException)
+            {
+                return new ScalarModel { out_err = ex.Message };
+            }
         }
 
         /// <summary>

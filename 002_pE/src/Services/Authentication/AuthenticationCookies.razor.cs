@@ -153,13 +153,11 @@ namespace pE.Services.Authentication
 
                 switch (result)
                 {
-                    case MessageBoxResult.Yes:
-                        // Do nothing.
-                        break;
                     case MessageBoxResult.No:
                         // Do nothing.
                         break;
-                    // Only OK removes the storage location. Yes, No and Cancel leave it in place.
+                    // Yes (or OK) removes the storage location. No and Cancel leave it in place.
+                    case MessageBoxResult.Yes:
                     case MessageBoxResult.OK:
                         await _platform.RemoveAsync(cookie);
 
@@ -198,7 +196,7 @@ namespace pE.Services.Authentication
         /// cancelled, cookie visibility is restored.</remarks>
         private async Task OnClick_DeleteAllCookies()
         {
-            // The panel is hidden while the confirmation dialog is open. Cancel and Yes show it
+            // The panel is hidden while the confirmation dialog is open. Cancel and No show it
             // again.
             if (OnChangeVisibleCookies.HasDelegate)
             {
@@ -214,6 +212,7 @@ namespace pE.Services.Authentication
                     true);
             switch (result)
             {
+                case MessageBoxResult.Yes:
                 case MessageBoxResult.OK:
                     if (cookies is not null)
                     {
@@ -241,7 +240,7 @@ namespace pE.Services.Authentication
                         await OnChangeVisibleCookies.InvokeAsync(true);
                     }
                     break;
-                case MessageBoxResult.Yes:
+                case MessageBoxResult.No:
                     if (OnChangeVisibleCookies.HasDelegate)
                     {
                         await OnChangeVisibleCookies.InvokeAsync(true);

@@ -162,6 +162,24 @@ namespace pE.Services.Authentication
                 builder.CloseElement();
             }
 
+            // Two-factor sign-in and the local PIN; the host opens the setup and the reset.
+            builder.OpenElement(117, "div");
+            builder.AddAttribute(118, "class", "d-flex flex-column gap-1");
+            builder.OpenComponent<P11Button>(119);
+            builder.AddComponentParameter(120, "Text", _appState.T("Set up two-factor sign-in"));
+            builder.AddComponentParameter(121, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnClick2FASetup.InvokeAsync()));
+            builder.CloseComponent();
+            builder.OpenComponent<P11Button>(122);
+            builder.AddComponentParameter(123, "Text", _appState.T("Reset two-factor sign-in"));
+            builder.AddComponentParameter(124, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnClick2FARevoke.InvokeAsync()));
+            builder.CloseComponent();
+            builder.OpenComponent<AuthenticationChangePin>(125);
+            builder.AddComponentParameter(126, "Visible", ChangePinVisible);
+            builder.AddComponentParameter(127, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => ChangePinVisible = value));
+            builder.AddComponentParameter(128, "UseNativeFeatures", _appState.IsNativeApp.GetValueOrDefault());
+            builder.CloseComponent();
+            builder.CloseElement();
+
             builder.CloseElement();
             builder.CloseElement();
         }
@@ -261,6 +279,11 @@ namespace pE.Services.Authentication
             // runs when the storage location is not LOCAL.
             builder.AddComponentParameter(103, "IsDisabled", _appState.StorageLocation == STORAGE_LOCATION.LOCAL);
             builder.AddComponentParameter(104, "ButtonVariant", (ButtonVariant?)ButtonVariant.Danger);
+            builder.CloseComponent();
+            builder.OpenComponent<P11Button>(129);
+            builder.AddComponentParameter(130, "Text", _appState.T("Delete cloud data"));
+            builder.AddComponentParameter(131, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClick_DeleteCloudData));
+            builder.AddComponentParameter(132, "IsDisabled", _appState.StorageLocation == STORAGE_LOCATION.LOCAL);
             builder.CloseComponent();
 
             builder.CloseElement();

@@ -1,5 +1,9 @@
 using Microsoft.JSInterop;
+using System.Net.Http.Json;
+using pE.Services.GlobalState;
+using pE.Services.Otp;
 using pE.Services.SqlClient;
+using pE.Utility;
 
 namespace pE.Services.Platform
 {
@@ -25,6 +29,8 @@ namespace pE.Services.Platform
         Task ExitAppAsync();
         /// <summary>The device's back requests reach HandleNativeBack(bool canGoBack) of the given object.</summary>
         Task RegisterNativeNavigationAsync<T>(DotNetObjectReference<T> reference) where T : class;
+        /// <summary>The web API creates and keeps the user's authenticator secret and backup code; err tells a failure.</summary>
+        Task<OtpModel> GenerateOtpAsync(OtpParametersModel parameters);
     }
 
     /// <summary>
@@ -34,10 +40,14 @@ namespace pE.Services.Platform
     public class PlatformBase : IPlatformBase
     {
         private readonly IJSRuntime _js;
+        private readonly IGlobalStateBase _globalState;
+        private readonly IHttpClientFactory _httpClientFactory;
 
-        public PlatformBase(IJSRuntime js)
+        public PlatformBase(IJSRuntime js, IGlobalStateBase globalState, IHttpClientFactory httpClientFactory)
         {
             _js = js;
+            _globalState = globalState;
+            _httpClientFactory = httpClientFactory;
         }
 
         public PLATFORMS GetCurrPlatform() => PLATFORMS.WASM;
@@ -71,6 +81,26 @@ namespace pE.Services.Platform
         public async Task NavigateBackAsync() => await _js.InvokeVoidAsync("pE_Web.back");
 
         public async Task ExitAppAsync() => await _js.InvokeVoidAsync("pE_Web.exit");
+
+        public async Task<OtpModel> GenerateOtpAsync(OtpParametersModel parameters)
+        {
+            var request = new Dictionary<string, string>
+            {
+                ["UnixTS"] = parameters.UnixTS,
+                ["AuthUsers_UnixTS"] = parameters.AuthUsers_UnixTS,
+                ["OtpBackupCode"] = parameters.OtpBackupCode,
+            };
+            try
+            {
+                using var response = await _httpClientFactory.CreateClient().PostAsJsonAsync(_globalState.jaltetorWebApi.url_Authorizedconnection, request, JsonContext.Default.DictionaryStringString);
+                var answer = await response.Content.ReadFromJsonAsync(JsonContext.Default.DictionaryStringString) ?? new();
+                return new OtpModel { secret = answer.GetValueOrDefault("secret") ?? "", err = answer.GetValueOrDefault("err") ?? "" };
+            }
+            catch (Exception ex) when (ex is HttpRequestException or System.Text.Json.JsonException or TaskCanceledException)
+            {
+                return new OtpModel { err = ex.Message };
+            }
+        }
 
         public async Task RegisterNativeNavigationAsync<T>(DotNetObjectReference<T> reference) where T : class =>
             await _js.InvokeVoidAsync("pE_Web.registerBack", reference);

@@ -1,4 +1,5 @@
 using Microsoft.JSInterop;
+using pE.Services.GlobalState;
 using pE.Services.Platform;
 
 namespace Extensions.Services.Platform
@@ -10,6 +11,6 @@ namespace Extensions.Services.Platform
     // Platform Service
     public class Platform : PlatformBase, IPlatform
     {
-        public Platform(IJSRuntime js) : base(js) { }
+        public Platform(IJSRuntime js, IGlobalStateBase globalState, IHttpClientFactory httpClientFactory) : base(js, globalState, httpClientFactory) { }
     }
 }

@@ -1,4 +1,4 @@
-namespace garvaRo.Services.Otp;
+namespace pE.Services.Otp;
 
 /// <summary>
 /// Setup data for enrolment. Every string starts empty rather than null.
