@@ -10,6 +10,7 @@ using pE.Services.AppState;
 using pE.Services.Authentication;
 using pE.Services.Dam;
 using pE.Services.GlobalState;
+using pE.Services.LocalNotification;
 using pE.Services.Platform;
 using Shared.Services.Db;
 
@@ -45,6 +46,7 @@ public static class AppServices
         services.AddScoped<IPlatformBase>(sp => sp.GetRequiredService<Platform>());
         services.AddScoped<IDamBase, DamBase>();
         services.AddScoped<IAuthenticationBase, AuthenticationBase>();
+        services.AddScoped<ILocalNotification, LocalNotification>();
 
         // The shop's data services
         services.AddScoped<Appointment>();

@@ -6,7 +6,22 @@ using Microsoft.Extensions.DependencyInjection;
 using pE.Services.AppState;
 using pMunus.Web;
 
+// The components share the machine's two cores with the hosted web API; one test at a time keeps
+// their timing apart.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests;
+
+public static class RenderedExtensions
+{
+    /// <summary>The last button whose text contains the given text, once it is rendered.</summary>
+    public static AngleSharp.Dom.IElement WaitForButton(this IRenderedComponent<IComponent> cut, string text)
+    {
+        AngleSharp.Dom.IElement? button = null;
+        cut.WaitForAssertion(() => button = Assert.IsAssignableFrom<AngleSharp.Dom.IElement>(cut.FindAll("button").LastOrDefault(b => b.TextContent.Trim().Contains(text))), TimeSpan.FromSeconds(5));
+        return button!;
+    }
+}
 
 /// <summary>
 /// Components rendered with the services the program registers (AddAppServices), the browser
@@ -42,6 +57,17 @@ public class AppTestContext : BunitContext
     };
 
     public BunitAuthorizationContext Auth { get; }
+
+    /// <summary>The component beside the hosts of the dialogs and toasts, as the routes render them.</summary>
+    public IRenderedComponent<IComponent> RenderWithDialogs<T>() where T : IComponent => Render(b =>
+    {
+        b.OpenComponent<T>(0);
+        b.CloseComponent();
+        b.OpenComponent<p11.UI.P11MessageBox>(1);
+        b.CloseComponent();
+        b.OpenComponent<p11.UI.P11Toast>(2);
+        b.CloseComponent();
+    });
 
     public IAppStateBase AppState => Services.GetRequiredService<IAppStateBase>();
 

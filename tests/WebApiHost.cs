@@ -32,6 +32,19 @@ public sealed class WebApiHost : WebApplicationFactory<WebApi.Cases>
         builder.UseSetting("Kestrel:Endpoints:Http:Url", "http://127.0.0.1:0");
     }
 
+    /// <summary>The first column of the rows a query of the stand-in's database finds.</summary>
+    public List<string?> Query(string sql)
+    {
+        using var connection = new Microsoft.Data.Sqlite.SqliteConnection($"Data Source={_file};Pooling=False");
+        connection.Open();
+        using var command = connection.CreateCommand();
+        command.CommandText = sql;
+        using var reader = command.ExecuteReader();
+        var values = new List<string?>();
+        while (reader.Read()) values.Add(reader.IsDBNull(0) ? null : reader.GetValue(0).ToString());
+        return values;
+    }
+
     /// <summary>A test context whose data access reaches this stand-in.</summary>
     public AppTestContext App() => new(AppTestContext.WebApiSettings(Url));
 

@@ -87,6 +87,7 @@ public sealed class Cases(Database database)
         ["Select>>AbsenceCompany"] = "SELECT * FROM AbsenceCompany ORDER BY RecordDate, AbsenceStart",
         ["Select>>AbsenceCompanyByRecordDate"] = "SELECT * FROM AbsenceCompany WHERE RecordDate = @RecordDate ORDER BY AbsenceStart",
         ["Select>>AbsenceReason"] = "SELECT * FROM AbsenceReason ORDER BY DisplayName",
+        ["Select>>AppParameter"] = "SELECT * FROM AppParameter WHERE AuthUsers_UnixTS = @AuthUsers_UnixTS ORDER BY ParameterName",
         ["Select>>SharingUsers"] = """
             SELECT SharingStatus, Alias AS Int__Alias, AliasImgJpegThumbnail AS Int__AliasImgJpegThumbnail,
             AuthUsers_ShareTo_UnixTS AS Int__AuthUsers_UnixTS FROM SharingUsers WHERE AuthUsers_UnixTS = @AuthUsers_UnixTS
@@ -248,7 +249,10 @@ public sealed class Cases(Database database)
         return new ScalarAnswer("", "saved", true);
     }
 
-    /// <summary>The user's settings as a JSON list; the answer tells whether any row was new.</summary>
+    /// <summary>
+    /// The user's settings as a JSON list, one row per user and name; the answer tells whether any
+    /// row was new.
+    /// </summary>
     private static ScalarAnswer SaveParameters(SqliteConnection connection, Dictionary<string, string> parameters)
     {
         using var transaction = connection.BeginTransaction();
@@ -257,11 +261,11 @@ public sealed class Cases(Database database)
         {
             var values = new Dictionary<string, string>();
             foreach (var property in item.EnumerateObject()) values["@" + property.Name] = property.Value.ToString();
-            added += Convert.ToInt32(Database.Command(connection, "SELECT COUNT(*) = 0 FROM AppParameter WHERE UnixTS = @UnixTS", values).ExecuteScalar());
+            added += Convert.ToInt32(Database.Command(connection, "SELECT COUNT(*) = 0 FROM AppParameter WHERE AuthUsers_UnixTS = @AuthUsers_UnixTS AND ParameterName = @ParameterName", values).ExecuteScalar());
             Database.Command(connection, """
                 INSERT INTO AppParameter (UnixTS, AuthUsers_UnixTS, ParameterName, ParameterValue, Details, Scope, LastUpdateUnixTS)
                 VALUES (@UnixTS, @AuthUsers_UnixTS, @ParameterName, @ParameterValue, @Details, @Scope, @LastUpdateUnixTS)
-                ON CONFLICT(UnixTS) DO UPDATE SET ParameterValue = excluded.ParameterValue, Details = excluded.Details,
+                ON CONFLICT(AuthUsers_UnixTS, ParameterName) DO UPDATE SET ParameterValue = excluded.ParameterValue,
                 Scope = excluded.Scope, LastUpdateUnixTS = excluded.LastUpdateUnixTS
                 """, values).ExecuteNonQuery();
             count++;
@@ -276,6 +280,38 @@ public sealed class Cases(Database database)
             new Dictionary<string, string> { ["@EmailHash"] = EmailHash(parameters.GetValueOrDefault("@EmailHash") ?? "") }).FirstOrDefault();
         bool exists = user != null && (string?)user["PasswordHash"] == PasswordHash((string)user["UnixTS"]!, parameters.GetValueOrDefault("@PasswordHash") ?? "");
         return new ScalarAnswer("", exists ? "1" : "0", exists);
+    }
+
+    public const int FeedbackMinutes = 10;
+
+    /// <summary>
+    /// Keeps a message to the developers: one per sender every 10 minutes, and no message twice.
+    /// </summary>
+    public ScalarAnswer Feedback(Dictionary<string, string> request, string sender)
+    {
+        var values = new Dictionary<string, string>
+        {
+            ["@Sender"] = sender,
+            ["@Title"] = request.GetValueOrDefault("Title") ?? "",
+            ["@Message"] = request.GetValueOrDefault("Message") ?? "",
+            ["@Since"] = DateTimeOffset.UtcNow.AddMinutes(-FeedbackMinutes).ToString("O", CultureInfo.InvariantCulture),
+            ["@Now"] = DateTimeOffset.UtcNow.ToString("O", CultureInfo.InvariantCulture),
+        };
+        if (values["@Title"].Trim().Length == 0 || values["@Message"].Trim().Length == 0) return new ScalarAnswer("", "not_saved");
+        try
+        {
+            using SqliteConnection connection = database.Open();
+            if (Convert.ToInt64(Database.Command(connection, "SELECT COUNT(*) FROM Feedback WHERE Title = @Title AND Message = @Message", values).ExecuteScalar()) > 0)
+                return new ScalarAnswer("", "record_exists_no_adding");
+            if (Convert.ToInt64(Database.Command(connection, "SELECT COUNT(*) FROM Feedback WHERE Sender = @Sender AND Created > @Since", values).ExecuteScalar()) > 0)
+                return new ScalarAnswer("", "too_soon");
+            Database.Command(connection, "INSERT INTO Feedback (Sender, Title, Message, Created) VALUES (@Sender, @Title, @Message, @Now)", values).ExecuteNonQuery();
+            return new ScalarAnswer("", "saved", true);
+        }
+        catch (SqliteException)
+        {
+            return new ScalarAnswer("", "not_saved");
+        }
     }
 
     public static string EmailHash(string account) => Hex(account.Trim().ToLowerInvariant());

@@ -20,6 +20,9 @@ app.MapPost("/api/CheckToken", (Dictionary<string, string> request, SignIn signI
     signIn.CheckToken(request) is { } user ? Results.Ok(user) : Results.Unauthorized());
 app.MapPost("/api/ChangePassword", (Dictionary<string, string> request, SignIn signIn) => signIn.ChangePassword(request));
 app.MapPost("/api/Authorizedconnection", (Dictionary<string, string> request, SignIn signIn) => signIn.GenerateOtp(request));
+// The sender is the name or e-mail given, else the address the message came from.
+app.MapPost("/api/Feedback", (Dictionary<string, string> request, Cases cases, HttpContext context) =>
+    cases.Feedback(request, string.IsNullOrWhiteSpace(request.GetValueOrDefault("NameEmail")) ? context.Connection.RemoteIpAddress?.ToString() ?? "" : request["NameEmail"].Trim().ToLowerInvariant()));
 app.MapGet("/api/ExcelLang", (string language) => Translations.Of(language));
 app.MapHub<AuthHub>("/authhub");
 

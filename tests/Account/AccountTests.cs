@@ -29,19 +29,7 @@ public class AccountTests
         return ctx;
     }
 
-    private static IRenderedComponent<IComponent> RenderWithDialogs<T>(AppTestContext ctx, Action<ComponentParameterCollectionBuilder<T>>? parameters = null) where T : IComponent =>
-        ctx.Render(b =>
-        {
-            b.OpenComponent<T>(0);
-            b.CloseComponent();
-            b.OpenComponent<P11MessageBox>(1);
-            b.CloseComponent();
-            b.OpenComponent<P11Toast>(2);
-            b.CloseComponent();
-        });
 
-    private static IElement Button(IRenderedComponent<IComponent> cut, string text) =>
-        cut.FindAll("button").Last(b => b.TextContent.Trim().Contains(text));
 
     private static Task<ClientStorageModel> Login(AppTestContext ctx, string password, string code = "", string backup = "") =>
         ctx.Services.GetRequiredService<IAuthenticationBase>().Login(new LoginModel { Account = "alex@example.com", Password = password, OtpUserDigitInput = code, OtpBackupCode = backup });
@@ -67,21 +55,21 @@ public class AccountTests
     {
         using var host = new WebApiHost();
         using var ctx = SignedInAlex(host);
-        var cut = RenderWithDialogs<AuthenticationChangePassword>(ctx);
-        Button(cut, "Change Password").Click();
+        var cut = ctx.RenderWithDialogs<AuthenticationChangePassword>();
+        cut.WaitForButton("Change Password").Click();
         var inputs = cut.FindAll("input");
         inputs[0].Input("alex@example.com");
         inputs[1].Input("barber");
         inputs[2].Input("new-secret");
         inputs[3].Input("other");
 
-        Button(cut, "Save").Click();
+        cut.WaitForButton("Save").Click();
         cut.WaitForAssertion(() => Assert.Contains("New passwords do not match.", cut.Markup), TimeSpan.FromSeconds(5));
         Assert.Equal("", (await Login(ctx, "barber")).out_err);
 
         cut.FindAll("input")[2].Input("new-secret");
         cut.FindAll("input")[3].Input("new-secret");
-        Button(cut, "Save").Click();
+        cut.WaitForButton("Save").Click();
         Assert.True(Called(ctx, "pE_Web.submitLogoutForm"));
         Assert.Equal("", (await Login(ctx, "new-secret")).out_err);
         Assert.Equal("no_user", (await Login(ctx, "barber")).out_err);
@@ -92,17 +80,17 @@ public class AccountTests
     {
         using var host = new WebApiHost();
         using var ctx = SignedInAlex(host);
-        var cut = RenderWithDialogs<AuthenticationChangePin>(ctx);
-        Button(cut, "Change PIN").Click();
+        var cut = ctx.RenderWithDialogs<AuthenticationChangePin>();
+        cut.WaitForButton("Change PIN").Click();
         var inputs = cut.FindAll("input");
         inputs[0].Input("alex@example.com");
         inputs[1].Input("wrong");
         inputs[2].Input("4711");
-        Button(cut, "Save").Click();
+        cut.WaitForButton("Save").Click();
         cut.WaitForAssertion(() => Assert.Contains("User does not exist locally!", cut.Markup), TimeSpan.FromSeconds(5));
 
         cut.FindAll("input")[1].Input("barber");
-        Button(cut, "Save").Click();
+        cut.WaitForButton("Save").Click();
         Assert.True(Called(ctx, "pE_Web.storage.set"));
 
         var stored = ctx.JSInterop.Invocations["pE_Web.storage.set"].Single(i => Equals(i.Arguments[0], "pin_Appointments"));
@@ -127,11 +115,11 @@ public class AccountTests
         using var ctx = new AppTestContext();
         ctx.JSInterop.Setup<string?>("pE_Web.storage.get", "storagelocation_Appointments").SetResult("2");
         ctx.JSInterop.Setup<string?>("pE_Web.storage.get", "language_Appointments").SetResult("DE");
-        var cut = RenderWithDialogs<AuthenticationCookies>(ctx);
+        var cut = ctx.RenderWithDialogs<AuthenticationCookies>();
         cut.WaitForAssertion(() => Assert.Contains("language_Appointments", cut.Markup), TimeSpan.FromSeconds(5));
 
         cut.FindAll("button").First(b => b.GetAttribute("aria-label")!.Contains("storagelocation_Appointments")).Click();
-        Button(cut, "Yes").Click();
+        cut.WaitForButton("Yes").Click();
 
         Assert.True(Called(ctx, "pE_Web.storage.remove"));
         Assert.Equal("storagelocation_Appointments", ctx.JSInterop.Invocations["pE_Web.storage.remove"].Single().Arguments[0]);
@@ -142,16 +130,16 @@ public class AccountTests
     {
         using var host = new WebApiHost();
         using var ctx = SignedInAlex(host);
-        var cut = RenderWithDialogs<AuthenticationForm>(ctx);
-        Button(cut, "Expand GDPR").Click();
+        var cut = ctx.RenderWithDialogs<AuthenticationForm>();
+        cut.WaitForButton("Expand GDPR").Click();
 
-        Button(cut, "Delete cloud data").Click();
-        cut.WaitForAssertion(() => Button(cut, "Yes").Click(), TimeSpan.FromSeconds(5));
+        cut.WaitForButton("Delete cloud data").Click();
+        cut.WaitForButton("Yes").Click();
         Assert.True(Called(ctx, "pE_Web.submitLogoutForm"));
         Assert.Equal("", (await Login(ctx, "barber")).out_err);
 
-        Button(cut, "Delete cloud account").Click();
-        cut.WaitForAssertion(() => Button(cut, "Yes").Click(), TimeSpan.FromSeconds(5));
+        cut.WaitForButton("Delete cloud account").Click();
+        cut.WaitForButton("Yes").Click();
         Assert.True(SpinWait.SpinUntil(() => Login(ctx, "barber").Result.out_err == "no_user", TimeSpan.FromSeconds(5)));
     }
 
@@ -161,7 +149,7 @@ public class AccountTests
         using var host = new WebApiHost();
         using var ctx = SignedInAlex(host);
 
-        var setup = RenderWithDialogs<OtpSetup>(ctx);
+        var setup = ctx.RenderWithDialogs<OtpSetup>();
         setup.WaitForAssertion(() => Assert.Contains("<svg", setup.Markup), TimeSpan.FromSeconds(5));
         var values = setup.FindAll("input").Select(i => i.GetAttribute("value") ?? "").ToList();
         string secret = values.Single(v => v.StartsWith("otpauth://")).Split("secret=")[1].Split('&')[0];
@@ -170,13 +158,14 @@ public class AccountTests
         Assert.Equal("no_userotp", (await Login(ctx, "barber")).out_err);
         Assert.Equal("", (await Login(ctx, "barber", new Totp(Base32Encoding.ToBytes(secret)).ComputeTotp())).out_err);
 
-        var revoke = RenderWithDialogs<OtpRevoke>(ctx);
-        Button(revoke, "Lost Authenticator?").Click();
+        var revoke = ctx.RenderWithDialogs<OtpRevoke>();
+        revoke.WaitForButton("Lost Authenticator?").Click();
+        revoke.WaitForAssertion(() => Assert.True(revoke.FindAll("input").Count >= 9), TimeSpan.FromSeconds(5));
         var fields = revoke.FindAll("input").Skip(6).ToList();
         fields[0].Input(backup);
         fields[1].Input("alex@example.com");
         fields[2].Input("barber");
-        Button(revoke, "Reset 2FA").Click();
+        revoke.WaitForButton("Reset 2FA").Click();
 
         revoke.WaitForAssertion(() => Assert.Contains("Two-factor sign-in is reset.", revoke.Markup), TimeSpan.FromSeconds(5));
         Assert.Equal("", (await Login(ctx, "barber")).out_err);

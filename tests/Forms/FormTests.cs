@@ -17,19 +17,7 @@ public class FormTests
 {
     private const string Alex = "1700000000101", ClassicCutByAlex = "1700000000301";
 
-    private static IRenderedComponent<IComponent> RenderWithDialogs<T>(AppTestContext ctx) where T : IComponent =>
-        ctx.Render(b =>
-        {
-            b.OpenComponent<T>(0);
-            b.CloseComponent();
-            b.OpenComponent<P11MessageBox>(1);
-            b.CloseComponent();
-            b.OpenComponent<P11Toast>(2);
-            b.CloseComponent();
-        });
 
-    private static IElement Button(IRenderedComponent<IComponent> cut, string text) =>
-        cut.FindAll("button").Last(b => b.TextContent.Trim().Contains(text));
 
     private static DateTime NextWeekday(DayOfWeek weekday, int weeksAhead = 0)
     {
@@ -50,13 +38,13 @@ public class FormTests
         using var host = new WebApiHost();
         using var ctx = host.App();
         DateTime day = NextWeekday(DayOfWeek.Tuesday);
-        var cut = RenderWithDialogs<Shared.Pages.Booking>(ctx);
+        var cut = ctx.RenderWithDialogs<Shared.Pages.Booking>();
 
-        cut.WaitForAssertion(() => Button(cut, "Alex").Click(), TimeSpan.FromSeconds(5));
-        Button(cut, "Classic cut").Click();
-        cut.Find("input[type=date]").Change(day.ToString("yyyy-MM-dd"));
-        cut.WaitForAssertion(() => Button(cut, "09:00").Click(), TimeSpan.FromSeconds(5));
-        Button(cut, "Save").Click();
+        cut.WaitForButton("Alex").Click();
+        cut.WaitForButton("Classic cut").Click();
+        cut.WaitForElement("input[type=date]").Change(day.ToString("yyyy-MM-dd"));
+        cut.WaitForButton("09:00").Click();
+        cut.WaitForButton("Save").Click();
 
         cut.WaitForAssertion(() => Assert.Contains("Confirm Appointment", cut.Markup), TimeSpan.FromSeconds(5));
         Assert.Contains("09:00", cut.FindAll("div[role=dialog]").Last().TextContent);
@@ -69,11 +57,11 @@ public class FormTests
     {
         using var host = new WebApiHost();
         using var ctx = host.App();
-        var cut = RenderWithDialogs<Shared.Pages.Booking>(ctx);
+        var cut = ctx.RenderWithDialogs<Shared.Pages.Booking>();
 
-        cut.WaitForAssertion(() => Button(cut, "Alex").Click(), TimeSpan.FromSeconds(5));
-        Button(cut, "Classic cut").Click();
-        Button(cut, "Save").Click();
+        cut.WaitForButton("Alex").Click();
+        cut.WaitForButton("Classic cut").Click();
+        cut.WaitForButton("Save").Click();
 
         cut.WaitForAssertion(() => Assert.Contains("Nullable object must have a value.", cut.Markup), TimeSpan.FromSeconds(5));
     }
@@ -88,7 +76,7 @@ public class FormTests
         var booked = new AppointmentModel { RecordDate = past, SlotStart = 120, UserHairstyle_UnixTS = ClassicCutByAlex, AuthUsersExtend_UnixTS = Alex };
         Assert.Equal("", (await ctx.Services.GetRequiredService<Appointment>().Save(booked)).out_err);
 
-        var cut = RenderWithDialogs<Shared.Pages.Dashboard>(ctx);
+        var cut = ctx.RenderWithDialogs<Shared.Pages.Dashboard>();
         string? Count() => cut.FindAll("div.h2").FirstOrDefault()?.TextContent.Trim();
 
         cut.WaitForAssertion(() => Assert.Equal("1", Count()), TimeSpan.FromSeconds(5));
@@ -106,14 +94,14 @@ public class FormTests
         using var ctx = host.App();
         DateTime monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
         DateTime tuesday = monday.AddDays(1), wednesday = monday.AddDays(2);
-        var cut = RenderWithDialogs<Shared.Pages.WorkingHours>(ctx);
+        var cut = ctx.RenderWithDialogs<Shared.Pages.WorkingHours>();
 
         cut.WaitForAssertion(() => Assert.Contains(">Alex<", cut.Markup), TimeSpan.FromSeconds(5));
         cut.Find("select").Change(Alex);
         cut.WaitForAssertion(() => Assert.Contains("Tuesday", cut.Markup), TimeSpan.FromSeconds(5));
         cut.FindAll("input[type=checkbox]")[1].Change(false);
-        Button(cut, "Open the data management settings").Click();
-        Button(cut, "Save week").Click();
+        cut.WaitForButton("Open the data management settings").Click();
+        cut.WaitForButton("Save week").Click();
 
         cut.WaitForAssertion(() => Assert.Contains("The working hours are saved.", cut.Markup), TimeSpan.FromSeconds(10));
         Assert.Empty(await FreeSlots(ctx, tuesday));

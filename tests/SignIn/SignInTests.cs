@@ -15,14 +15,6 @@ public class SignInTests
 {
     private const string Customer = "1700000000001";
 
-    private static IRenderedComponent<Microsoft.AspNetCore.Components.IComponent> RenderWithDialogs<T>(AppTestContext ctx) where T : Microsoft.AspNetCore.Components.IComponent =>
-        ctx.Render(b =>
-        {
-            b.OpenComponent<T>(0);
-            b.CloseComponent();
-            b.OpenComponent<P11MessageBox>(1);
-            b.CloseComponent();
-        });
 
     private static void SignIn(IRenderedComponent<Microsoft.AspNetCore.Components.IComponent> cut, string account, string password)
     {
@@ -36,7 +28,7 @@ public class SignInTests
     {
         using var host = new WebApiHost();
         using var ctx = host.App();
-        var cut = RenderWithDialogs<AuthenticationLogin>(ctx);
+        var cut = ctx.RenderWithDialogs<AuthenticationLogin>();
 
         SignIn(cut, "Customer@Example.com", "customer");
 
@@ -50,7 +42,7 @@ public class SignInTests
     {
         using var host = new WebApiHost();
         using var ctx = host.App();
-        var cut = RenderWithDialogs<AuthenticationLogin>(ctx);
+        var cut = ctx.RenderWithDialogs<AuthenticationLogin>();
 
         SignIn(cut, "customer@example.com", "wrong");
 
@@ -63,7 +55,7 @@ public class SignInTests
     {
         using var host = new WebApiHost();
         using var ctx = host.App();
-        var cut = RenderWithDialogs<AuthenticationLogin>(ctx);
+        var cut = ctx.RenderWithDialogs<AuthenticationLogin>();
 
         SignIn(cut, "admin@example.com", "admin");
         cut.WaitForAssertion(() => Assert.Contains("Please enter the code of your authenticator app.", cut.Markup), TimeSpan.FromSeconds(5));

@@ -15,6 +15,7 @@ using p11.UI;
 using p11.UI.Services;
 using System.Text.Encodings.Web;
 using System.Text.Json;
+using AppState = pE.Services.AppState;
 
 namespace pE.Pages
 {
@@ -405,6 +406,7 @@ namespace pE.Pages
                 }
 
                 int dings = sharingUsers.Count;
+                JsonSharingUsers = JsonSerializer.Serialize(sharingUsers, JsonContext.Default.ListSharingInfoJsonModel);
 
             }
             catch (Exception e)

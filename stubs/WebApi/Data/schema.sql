@@ -39,7 +39,7 @@ CREATE TABLE IF NOT EXISTS News (
     imgJpegThumbnail TEXT, RecordDate TEXT, AuthUsersExtend_UnixTS TEXT, LastUpdateUnixTS INTEGER);
 CREATE TABLE IF NOT EXISTS AppParameter (
     ID INTEGER PRIMARY KEY AUTOINCREMENT, UnixTS TEXT NOT NULL UNIQUE, AuthUsers_UnixTS TEXT, ParameterName TEXT,
-    ParameterValue TEXT, Details TEXT, Scope TEXT, LastUpdateUnixTS INTEGER);
+    ParameterValue TEXT, Details TEXT, Scope TEXT, LastUpdateUnixTS INTEGER, UNIQUE (AuthUsers_UnixTS, ParameterName));
 CREATE TABLE IF NOT EXISTS Todo (
     ID INTEGER PRIMARY KEY AUTOINCREMENT, UnixTS TEXT NOT NULL UNIQUE, AuthUsers_UnixTS TEXT, Title TEXT, Text TEXT);
 -- SharingStatus: 0 request, 1 accepted, 2 rejected.

@@ -37,6 +37,11 @@ INSERT INTO AbsenceReason (UnixTS, DisplayName, RGB) VALUES
     ('1700000000401', 'Holiday', '#FF9900'),
     ('1700000000402', 'Sick', '#CC0000');
 
+-- A setting of each user, which the settings page offers.
+INSERT INTO AppParameter (UnixTS, AuthUsers_UnixTS, ParameterName, ParameterValue, Details, Scope) VALUES
+    ('1700000000601', '1700000000001', 'Nickname', 'Chris', 'The name the shop greets you with', 'set'),
+    ('1700000000602', '1700000000002', 'Nickname', 'Alex', 'The name the shop greets you with', 'set');
+
 INSERT INTO Todo (UnixTS, AuthUsers_UnixTS, Title, Text) VALUES
     ('1700000000501', '1700000000001', 'Bring the photo', 'Show Alex the photo of the cut I want.');
 

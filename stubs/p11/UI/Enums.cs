@@ -20,3 +20,5 @@ public enum BackgroundVariant { Light }
 public enum LabelVariant { Title, Subtitle }
 
 public enum ToastPosition { BottomRight }
+
+public enum ButtonOrientation { Horizontal, Vertical }

@@ -12,17 +12,20 @@ public abstract class P11InputBase<TValue> : ComponentBase
     [Parameter] public string? Label { get; set; }
     [Parameter] public string? Description { get; set; }
     [Parameter] public string? HelpText { get; set; }
-    [Parameter] public TValue? Value { get; set; }
-    [Parameter] public EventCallback<TValue> ValueChanged { get; set; }
-    [Parameter] public Expression<Func<TValue>>? ValueExpression { get; set; }
+    /// <summary>
+    /// The bound value; each control declares Value, ValueChanged and ValueExpression itself, so
+    /// that Razor infers its TValue from them.
+    /// </summary>
+    protected abstract TValue? BoundValue { get; set; }
+    protected abstract EventCallback<TValue> BoundValueChanged { get; }
 
-    protected string? CurrentText => BindConverter.FormatValue(Value, CultureInfo.InvariantCulture)?.ToString();
+    protected string? CurrentText => BindConverter.FormatValue(BoundValue, CultureInfo.InvariantCulture)?.ToString();
 
     /// <summary>Takes the text of the control as the new value and raises ValueChanged.</summary>
     protected async Task SetTextAsync(object? text)
     {
         if (!BindConverter.TryConvertTo(text?.ToString(), CultureInfo.InvariantCulture, out TValue? value)) return;
-        Value = value;
-        await ValueChanged.InvokeAsync(value!);
+        BoundValue = value;
+        await BoundValueChanged.InvokeAsync(value!);
     }
 }

@@ -38,6 +38,9 @@ namespace pE.Services.AppState
         public bool IsCloudConnected { get; private set; }
         public bool IsInternetConnected => IsCloudConnected;
         public bool IsAppInitialized { get; private set; }
+        public List<SettingMetadataModel> SettingsMeta { get; set; } = new();
+        /// <summary>True while the settings page shows its start (not an open question).</summary>
+        public bool IsSettingsHome { get; private set; } = true;
         public bool IsAuthenticated => User.Identity?.IsAuthenticated == true;
         /// <summary>The signed-in user's key; empty when signed out.</summary>
         public string UnixTS => User.FindFirst(ClaimTypes.NameIdentifier)?.Value ?? "";
@@ -171,6 +174,12 @@ namespace pE.Services.AppState
         }
 
         public void RoutesStateHasChanged() => OnRoutesStateHasChanged?.Invoke();
+
+        public void ToggleSettingsHome()
+        {
+            IsSettingsHome = !IsSettingsHome;
+            NotifyStateChanged();
+        }
 
         protected void NotifyStateChanged() => OnChange?.Invoke();
     }

@@ -37,7 +37,12 @@ namespace pE.Services.AppState
         public string? AccountHash;
     }
 
-    public class SettingMetadata
+    /// <summary>
+    /// A setting the user can edit. The page reads it under the short names (ParaName, ValStr, ...),
+    /// which stand for the Parameter... properties; Changed tells that ValStr or ValBool was set to
+    /// another value.
+    /// </summary>
+    public class SettingMetadataModel : ICloneable
     {
         public string ParameterName { get; set; } = string.Empty;
         public string ParameterStringValue { get; set; } = string.Empty;
@@ -47,6 +52,18 @@ namespace pE.Services.AppState
         public string ParameterHtmlElement { get; set; } = string.Empty;
         public string Label { get; set; } = string.Empty;
         public string Description { get; set; } = string.Empty;
+
+        public string ParaName { get => ParameterName; set => ParameterName = value; }
+        public string ValStr { get => ParameterStringValue; set { Changed |= value != ParameterStringValue; ParameterStringValue = value; } }
+        public bool ValBool { get => ParameterBoolValue; set { Changed |= value != ParameterBoolValue; ParameterBoolValue = value; } }
+        public string ValTempl { get => ParameterTemplateValue; set => ParameterTemplateValue = value; }
+        public SETTINGS_TYPE ParaType { get => Enum.TryParse(ParameterType, out SETTINGS_TYPE type) ? type : SETTINGS_TYPE.STRING_INPUT; set => ParameterType = value.ToString(); }
+        public string Desc { get => Description; set => Description = value; }
+        public bool Changed { get; private set; }
+
+        public void ResetChanged() => Changed = false;
+
+        public object Clone() => MemberwiseClone();
     }
 
     public class TodoCountModel

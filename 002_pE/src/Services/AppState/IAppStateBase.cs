@@ -26,6 +26,8 @@ namespace pE.Services.AppState
         string UserRole { get; }
         string IdP { get; }
         string SecureStorageID { get; }
+        /// <summary>The settings the user can edit, with their values.</summary>
+        List<SettingMetadataModel> SettingsMeta { get; set; }
 
         /// <summary>The translation of key in the selected language, else the key itself.</summary>
         string T(string key);
@@ -46,5 +48,6 @@ namespace pE.Services.AppState
         void UpdateLtrRtl(LTR_RTL ltrRtl);
         void UpdateIsAppInitialized(bool isInitialized);
         void RoutesStateHasChanged();
+        void ToggleSettingsHome();
     }
 }

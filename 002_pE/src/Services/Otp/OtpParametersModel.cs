@@ -20,3 +20,13 @@ namespace pE.Services.Otp
         }
     }
 }
+
+namespace pE.Services.Otp
+{
+    /// <summary>
+    /// Texts of the reset form of two-factor sign-in; no member is read yet.
+    /// </summary>
+    public class OtpRevokeTextModel
+    {
+    }
+}

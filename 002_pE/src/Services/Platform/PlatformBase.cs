@@ -1,5 +1,6 @@
 using Microsoft.JSInterop;
 using System.Net.Http.Json;
+using pE.Pages;
 using pE.Services.GlobalState;
 using pE.Services.Otp;
 using pE.Services.SqlClient;
@@ -31,6 +32,8 @@ namespace pE.Services.Platform
         Task RegisterNativeNavigationAsync<T>(DotNetObjectReference<T> reference) where T : class;
         /// <summary>The web API creates and keeps the user's authenticator secret and backup code; err tells a failure.</summary>
         Task<OtpModel> GenerateOtpAsync(OtpParametersModel parameters);
+        /// <summary>Sends the message; out_value_str is "saved", "too_soon", "record_exists_no_adding" or "not_saved".</summary>
+        Task<ScalarModel> Feedback(ContactformModel contactform);
     }
 
     /// <summary>
@@ -99,6 +102,20 @@ namespace pE.Services.Platform
             catch (Exception ex) when (ex is HttpRequestException or System.Text.Json.JsonException or TaskCanceledException)
             {
                 return new OtpModel { err = ex.Message };
+            }
+        }
+
+        public async Task<ScalarModel> Feedback(ContactformModel contactform)
+        {
+            var request = new Dictionary<string, string> { ["NameEmail"] = contactform.NameEmail, ["Title"] = contactform.Title, ["Message"] = contactform.Message };
+            try
+            {
+                using var response = await _httpClientFactory.CreateClient().PostAsJsonAsync(_globalState.jaltetorWebApi.url_Feedback, request, JsonContext.Default.DictionaryStringString);
+                return await response.Content.ReadFromJsonAsync(JsonContext.Default.ScalarModel) ?? new ScalarModel { out_err = MSG_CODES.no_feedback_result.ToString() };
+            }
+            catch (Exception ex) when (ex is HttpRequestException or System.Text.Json.JsonException or TaskCanceledException)
+            {
+                return new ScalarModel { out_err = ex.Message };
             }
         }
 

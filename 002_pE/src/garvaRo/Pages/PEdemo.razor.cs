@@ -4,18 +4,18 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using p11.UI;
 using p11.UI.Services;
-using garvaRo.Resources;
-using garvaRo.Services.AppState;
-using garvaRo.Services.Authentication;
-using garvaRo.Services.GlobalState;
-using garvaRo.Services.LocalNotification;
-using garvaRo.Services.Otp;
+using pE.Resources;
+using pE.Services.AppState;
+using pE.Services.Authentication;
+using pE.Services.GlobalState;
+using pE.Services.LocalNotification;
+using pE.Services.Otp;
 using System;
 using System.Collections.Immutable;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 
-namespace garvaRo.Pages;
+namespace pE.Pages;
 
 public class PEdemo : ComponentBase
 {
@@ -106,19 +106,18 @@ public class PEdemo : ComponentBase
         builder.AddMarkupContent(22, "\r\n<br> <hr> <br>\r\n<h3>OTP-Setup</h3>\r\n<br> <hr> <br>\r\n<h3>2FA</h3>\r\n");
         builder.OpenComponent<Services.Otp.Otp>(23);
         builder.AddComponentParameter(24, "FocusDelayMilliseconds", 80);
-        // IsPin is given as the string "false", not a bool. The PIN instance below passes "true".
-        builder.AddComponentParameter(25, "IsPin", "false");
+        // An empty Pin asks for the one-time code; the instance below asks for the PIN 1234.
+        builder.AddComponentParameter(25, "Pin", "");
         builder.CloseComponent();
 
         builder.AddMarkupContent(26, "\r\n<br> <hr> <br>\r\n<h3>Pin</h3>\r\n");
         builder.OpenComponent<Services.Otp.Otp>(27);
         builder.AddComponentParameter(28, "FocusDelayMilliseconds", 80);
-        builder.AddComponentParameter(29, "IsPin", "true");
+        builder.AddComponentParameter(29, "Pin", "1234");
         builder.CloseComponent();
 
         builder.AddMarkupContent(30, "\r\n<br> <hr> <br>\r\n<h3>2FA Deaktivieren</h3>\r\n");
         builder.OpenComponent<OtpRevoke>(31);
-        builder.AddComponentParameter(32, "Texts", _revokeTexts);
         builder.CloseComponent();
         builder.AddMarkupContent(33, "\r\n<br> <hr> <br>\r\n");
 

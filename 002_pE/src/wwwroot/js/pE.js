@@ -54,7 +54,41 @@ window.pE_Web = {
         if (form) form.submit();
     },
     notifications: {
-        dispose: () => { }
+        timers: {},
+        schedule: async (id, title, message, delay) => {
+            if (!('Notification' in window)) return;
+            if (Notification.permission !== 'granted' && await Notification.requestPermission() !== 'granted') return;
+            clearTimeout(window.pE_Web.notifications.timers[id]);
+            window.pE_Web.notifications.timers[id] = setTimeout(() => new Notification(title, { body: message, tag: id }), delay);
+        },
+        dispose: () => {
+            Object.values(window.pE_Web.notifications.timers).forEach(clearTimeout);
+            window.pE_Web.notifications.timers = {};
+        }
+    },
+    // Reads the chosen image, crops it to its centre square if asked, and returns the image and
+    // its thumbnail as JPEG data URLs.
+    media: {
+        load: (input, square, quality, thumbSize) => new Promise((resolve) => {
+            const file = input.files && input.files[0];
+            if (!file) { resolve(null); return; }
+            const img = new Image();
+            img.onload = () => {
+                const side = Math.min(img.width, img.height);
+                const [sx, sy, sw, sh] = square ? [(img.width - side) / 2, (img.height - side) / 2, side, side] : [0, 0, img.width, img.height];
+                const draw = (w, h) => {
+                    const canvas = document.createElement('canvas');
+                    canvas.width = w; canvas.height = h;
+                    canvas.getContext('2d').drawImage(img, sx, sy, sw, sh, 0, 0, w, h);
+                    return canvas.toDataURL('image/jpeg', quality);
+                };
+                const scale = thumbSize / Math.max(sw, sh);
+                resolve([draw(sw, sh), draw(Math.round(sw * scale), Math.round(sh * scale))]);
+                URL.revokeObjectURL(img.src);
+            };
+            img.onerror = () => resolve(null);
+            img.src = URL.createObjectURL(file);
+        })
     },
     otpFocus: {
         focusElement: (el) => el && el.focus(),
