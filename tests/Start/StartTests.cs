@@ -68,6 +68,20 @@ public class StartTests
     }
 
     [Fact]
+    public async Task Log_ReachesTheBrowserConsoleThroughJSlogger_WithItsData()
+    {
+        using var ctx = new AppTestContext();
+        ctx.Render<p11.UI.Components.JSlogger>();
+
+        await ctx.AppState.Log("saved", AppLogLevel.Log, new Dictionary<string, string> { ["@Case_"] = "x" });
+        await ctx.AppState.Error("failed");
+
+        var written = ctx.JSInterop.Invocations["p11LibInternal.log"].Select(i => $"{i.Arguments[0]}: {i.Arguments[1]}").ToList();
+        Assert.Contains("Log: saved {\"@Case_\":\"x\"}", written);
+        Assert.Contains("Error: failed", written);
+    }
+
+    [Fact]
     public void GenerateUniqueId_IsUniqueAndIncreasing_WithinOneMillisecond()
     {
         using var ctx = new AppTestContext();

@@ -67,12 +67,16 @@ namespace pE.Services.AppState
 
         public Task Log(string msg, AppLogLevel level = AppLogLevel.Log, object? data = null)
         {
-            string text = data == null ? msg : $"{msg} {System.Text.Json.JsonSerializer.Serialize(data, data.GetType(), JsonContext.Default)}";
+            string text = data == null ? msg : $"{msg} {Describe(data)}";
             _serviceProvider.GetService<JSloggerService>()?.Log(level.ToString(), text);
             return Task.CompletedTask;
         }
 
         public Task Error(string msg) => Log(msg, AppLogLevel.Error);
+
+        /// <summary>The data as JSON where the context knows its type, else as text.</summary>
+        private static string Describe(object data) =>
+            JsonContext.Default.GetTypeInfo(data.GetType()) is { } typeInfo ? System.Text.Json.JsonSerializer.Serialize(data, typeInfo) : data.ToString() ?? "";
 
         /// <summary>
         /// A time based id in milliseconds, made unique by counting on from the last one given.
