@@ -26,7 +26,7 @@ namespace Shared.Pages
         private string _barber = "";
         private List<WorktimeCompanyModel> _stored = new();
         private List<TimeSlotsModel> _week = new();
-        private readonly DateTime _monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+        private readonly DateTime _monday = MondayOf(DateTime.Today);
 
         protected override string Title => "Working hours";
 
@@ -112,8 +112,10 @@ namespace Shared.Pages
         private static List<DateTime> Weeks(DateTime from, DateTime to)
         {
             var mondays = new List<DateTime>();
-            for (DateTime monday = from.Date.AddDays(-(((int)from.DayOfWeek + 6) % 7)); monday <= to.Date; monday = monday.AddDays(7)) mondays.Add(monday);
+            for (DateTime monday = MondayOf(from); monday <= to.Date; monday = monday.AddDays(7)) mondays.Add(monday);
             return mondays;
         }
+
+        private static DateTime MondayOf(DateTime day) => day.Date.AddDays(-(((int)day.DayOfWeek + 6) % 7));
     }
 }

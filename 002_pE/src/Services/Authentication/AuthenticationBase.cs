@@ -54,7 +54,7 @@ namespace pE.Services.Authentication
             };
             try
             {
-                using var response = await _httpClientFactory.CreateClient().PostAsJsonAsync(_globalState.jaltetorWebApi.url_GetTokenDataTPCuser, request, JsonContext.Default.DictionaryStringString);
+                using var response = await _httpClientFactory.PostParametersAsync(_globalState.jaltetorWebApi.url_GetTokenDataTPCuser, request);
                 return await response.Content.ReadFromJsonAsync(JsonContext.Default.ClientStorageModel) ?? new ClientStorageModel { out_err = MSG_CODES.no_result.ToString() };
             }
             catch (Exception ex) when (ex is HttpRequestException or JsonException or TaskCanceledException)
@@ -66,7 +66,7 @@ namespace pE.Services.Authentication
         public async Task<AuthUsersModel?> CheckToken(AuthTicketDto ticket)
         {
             var request = new Dictionary<string, string> { ["WebApiToken"] = ticket.WebApiToken ?? "", ["UnixTS"] = ticket.UnixTS ?? "" };
-            using var response = await _httpClientFactory.CreateClient().PostAsJsonAsync(_globalState.jaltetorWebApi.url_CheckToken, request, JsonContext.Default.DictionaryStringString);
+            using var response = await _httpClientFactory.PostParametersAsync(_globalState.jaltetorWebApi.url_CheckToken, request);
             return response.IsSuccessStatusCode ? await response.Content.ReadFromJsonAsync(JsonContext.Default.AuthUsersModel) : null;
         }
 
@@ -74,7 +74,7 @@ namespace pE.Services.Authentication
         {
             try
             {
-                using var response = await _httpClientFactory.CreateClient().PostAsJsonAsync(_globalState.jaltetorWebApi.url_ChangePassword, parameters, JsonContext.Default.DictionaryStringString);
+                using var response = await _httpClientFactory.PostParametersAsync(_globalState.jaltetorWebApi.url_ChangePassword, parameters);
                 return await response.Content.ReadFromJsonAsync(JsonContext.Default.ScalarModel) ?? new ScalarModel { out_err = MSG_CODES.no_result.ToString() };
             }
             catch (Exception ex) when (ex is HttpRequestException or JsonException or TaskCanceledException)

@@ -106,7 +106,13 @@ namespace pE.Services.Dam
             return result;
         }
 
-        private Task<HttpResponseMessage> Post(string url, Dictionary<string, string> parameters) =>
-            _httpClientFactory.CreateClient().PostAsJsonAsync(url, parameters, JsonContext.Default.DictionaryStringString);
+        private Task<HttpResponseMessage> Post(string url, Dictionary<string, string> parameters) => _httpClientFactory.PostParametersAsync(url, parameters);
+    }
+
+    public static class WebApiRequest
+    {
+        /// <summary>Posts the parameters to a web API address as a JSON object of strings.</summary>
+        public static Task<HttpResponseMessage> PostParametersAsync(this IHttpClientFactory httpClientFactory, string url, Dictionary<string, string> parameters) =>
+            httpClientFactory.CreateClient().PostAsJsonAsync(url, parameters, JsonContext.Default.DictionaryStringString);
     }
 }

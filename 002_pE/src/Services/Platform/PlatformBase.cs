@@ -1,6 +1,7 @@
 using Microsoft.JSInterop;
 using System.Net.Http.Json;
 using pE.Pages;
+using pE.Services.Dam;
 using pE.Services.GlobalState;
 using pE.Services.Otp;
 using pE.Services.SqlClient;
@@ -95,7 +96,7 @@ namespace pE.Services.Platform
             };
             try
             {
-                using var response = await _httpClientFactory.CreateClient().PostAsJsonAsync(_globalState.jaltetorWebApi.url_Authorizedconnection, request, JsonContext.Default.DictionaryStringString);
+                using var response = await _httpClientFactory.PostParametersAsync(_globalState.jaltetorWebApi.url_Authorizedconnection, request);
                 var answer = await response.Content.ReadFromJsonAsync(JsonContext.Default.DictionaryStringString) ?? new();
                 return new OtpModel { secret = answer.GetValueOrDefault("secret") ?? "", err = answer.GetValueOrDefault("err") ?? "" };
             }
@@ -110,7 +111,7 @@ namespace pE.Services.Platform
             var request = new Dictionary<string, string> { ["NameEmail"] = contactform.NameEmail, ["Title"] = contactform.Title, ["Message"] = contactform.Message };
             try
             {
-                using var response = await _httpClientFactory.CreateClient().PostAsJsonAsync(_globalState.jaltetorWebApi.url_Feedback, request, JsonContext.Default.DictionaryStringString);
+                using var response = await _httpClientFactory.PostParametersAsync(_globalState.jaltetorWebApi.url_Feedback, request);
                 return await response.Content.ReadFromJsonAsync(JsonContext.Default.ScalarModel) ?? new ScalarModel { out_err = MSG_CODES.no_feedback_result.ToString() };
             }
             catch (Exception ex) when (ex is HttpRequestException or System.Text.Json.JsonException or TaskCanceledException)
