@@ -66,11 +66,11 @@ public sealed class Cases(Database database)
     {
         ["Select>>Appointment"] = "SELECT * FROM Appointment ORDER BY RecordDate, SlotStart",
         ["Select>>AppointmentByAuthUsers_UnixTS"] = "SELECT * FROM Appointment WHERE AuthUsers_UnixTS = @AuthUsers_UnixTS ORDER BY RecordDate, SlotStart",
-        ["Select>>LoadByPeriod"] = $"SELECT * FROM Appointment WHERE RecordDate >= @RecordDate AND {OfBarber} ORDER BY RecordDate, SlotStart",
+        ["Select>>LoadByPeriod"] = $"SELECT * FROM Appointment WHERE RecordDate BETWEEN @RecordDate AND date('now', 'localtime') AND {OfBarber} ORDER BY RecordDate, SlotStart",
         ["LoadChartHairstyle"] = $"""
             SELECT h.DisplayName, COUNT(*) AS Int__TotalHairstyle FROM Appointment a
             JOIN UserHairstyle u ON u.UnixTS = a.UserHairstyle_UnixTS JOIN Hairstyle h ON h.UnixTS = u.Hairstyle_UnixTS
-            WHERE a.RecordDate >= @RecordDate AND (@AuthUsersExtend_UnixTS = '0' OR a.AuthUsersExtend_UnixTS = @AuthUsersExtend_UnixTS)
+            WHERE a.RecordDate BETWEEN @RecordDate AND date('now', 'localtime') AND (@AuthUsersExtend_UnixTS = '0' OR a.AuthUsersExtend_UnixTS = @AuthUsersExtend_UnixTS)
             GROUP BY h.UnixTS, h.DisplayName ORDER BY Int__TotalHairstyle DESC
             """,
         ["SelectByRole>>AuthUsersExtend"] = $"{Staff} WHERE UserRole = 'barber' ORDER BY DisplayName",
@@ -83,7 +83,7 @@ public sealed class Cases(Database database)
         ["Select>>UserHairstyle"] = "SELECT * FROM UserHairstyle",
         ["Select>>WorktimeCompany"] = "SELECT * FROM WorktimeCompany ORDER BY RecordDate, WorkingStart",
         ["Select>>WorktimeCompanyByRecordDate"] = "SELECT * FROM WorktimeCompany WHERE RecordDate = @RecordDate ORDER BY WorkingStart",
-        ["Select>>WorktimeCompanyByPeriod"] = $"SELECT * FROM WorktimeCompany WHERE RecordDate >= @RecordDate AND {OfBarber} ORDER BY RecordDate, WorkingStart",
+        ["Select>>WorktimeCompanyByPeriod"] = $"SELECT * FROM WorktimeCompany WHERE RecordDate BETWEEN @RecordDate AND date('now', 'localtime') AND {OfBarber} ORDER BY RecordDate, WorkingStart",
         ["Select>>AbsenceCompany"] = "SELECT * FROM AbsenceCompany ORDER BY RecordDate, AbsenceStart",
         ["Select>>AbsenceCompanyByRecordDate"] = "SELECT * FROM AbsenceCompany WHERE RecordDate = @RecordDate ORDER BY AbsenceStart",
         ["Select>>AbsenceReason"] = "SELECT * FROM AbsenceReason ORDER BY DisplayName",

@@ -42,6 +42,11 @@ public class FormTests
 
         cut.WaitForButton("Alex").Click();
         cut.WaitForButton("Classic cut").Click();
+        cut.WaitForElement("input[type=date]").Change(day.AddDays(7).ToString("yyyy-MM-dd"));
+        cut.WaitForButton("09:00");
+        cut.WaitForButton("Close").Click();
+        cut.WaitForButton("Classic cut").Click();
+        Assert.DoesNotContain(cut.FindAll("button"), b => b.TextContent.Trim() == "09:00");
         cut.WaitForElement("input[type=date]").Change(day.ToString("yyyy-MM-dd"));
         cut.WaitForButton("09:00").Click();
         cut.WaitForButton("Save").Click();
@@ -75,11 +80,14 @@ public class FormTests
         while (past.DayOfWeek != DayOfWeek.Tuesday) past = past.AddDays(-1);
         var booked = new AppointmentModel { RecordDate = past, SlotStart = 120, UserHairstyle_UnixTS = ClassicCutByAlex, AuthUsersExtend_UnixTS = Alex };
         Assert.Equal("", (await ctx.Services.GetRequiredService<Appointment>().Save(booked)).out_err);
+        var later = new AppointmentModel { RecordDate = NextWeekday(DayOfWeek.Tuesday), SlotStart = 120, UserHairstyle_UnixTS = ClassicCutByAlex, AuthUsersExtend_UnixTS = Alex };
+        Assert.Equal("", (await ctx.Services.GetRequiredService<Appointment>().Save(later)).out_err);
 
         var cut = ctx.RenderWithDialogs<Shared.Pages.Dashboard>();
         string? Count() => cut.FindAll("div.h2").FirstOrDefault()?.TextContent.Trim();
 
         cut.WaitForAssertion(() => Assert.Equal("1", Count()), TimeSpan.FromSeconds(5));
+        Assert.Equal("1", cut.FindAll("select")[1].QuerySelector("option")!.GetAttribute("value"));
         Assert.DoesNotContain("width: 0%", cut.Find(".progress-bar").GetAttribute("style"));
         cut.FindAll("select")[1].Change("7");
         cut.WaitForAssertion(() => Assert.Equal("0", Count()), TimeSpan.FromSeconds(5));

@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.Text.Json;
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using p11.UI;
@@ -21,6 +23,22 @@ public class LegalPagesTests
         cut.Find("header button").Click();
 
         cut.WaitForAssertion(() => Assert.Equal("http://localhost/", ctx.Navigation.Uri), TimeSpan.FromSeconds(5));
+        // The layout's back reaches the browser too: opened by its address, the page has no earlier
+        // page of the app in the tab's history, so back goes to the start page.
+        Assert.Equal("navigateTo /", BrowserBack("null"));
+        Assert.Equal("history.back", BrowserBack("{ _index: 1 }"));
+    }
+
+    /// <summary>What pE_Web.back of the app's script does in node, with the given history.state.</summary>
+    private static string BrowserBack(string historyState)
+    {
+        string script = JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "../../../../002_pE/src/wwwroot/js/pE.js"));
+        var start = new ProcessStartInfo("node", ["-e", $"var window = globalThis; history = {{ state: {historyState}, back: () => console.log('history.back') }}; " +
+            $"Blazor = {{ navigateTo: u => console.log('navigateTo ' + u) }}; eval(require('fs').readFileSync({script}, 'utf8')); pE_Web.back();"]) { RedirectStandardOutput = true };
+        using var node = Process.Start(start)!;
+        string output = node.StandardOutput.ReadToEnd().Trim();
+        node.WaitForExit();
+        return output;
     }
 
     [Fact]

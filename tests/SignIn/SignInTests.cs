@@ -138,6 +138,11 @@ public class SignInTests
         using var _ = ctx;
         Assert.True(ctx.AppState.IsCloudConnected);
 
+        cut.Find("select").Change("DE");
+        cut.FindAll("button[title=Open]")[0].Click();
+        cut.FindAll("button[title=Open]")[1].Click();
+        cut.WaitForAssertion(() => Assert.Contains("Allgemeine Geschäftsbedingungen", cut.Markup), TimeSpan.FromSeconds(5));
+        cut.WaitForAssertion(() => Assert.Contains("Geltungsbereich dieses Vertrags", cut.Markup), TimeSpan.FromSeconds(5));
         cut.FindAll("button").First(b => b.TextContent.Trim() == "Accept").Click();
 
         cut.WaitForAssertion(() => Assert.Contains("href=\"imprint\"", cut.Markup), TimeSpan.FromSeconds(10));

@@ -55,10 +55,10 @@ namespace pE.Pages
     string Header = string.Empty;
     string Body = string.Empty;
     /// <summary>
-    /// This property is not marked [Parameter], so a parent cannot set it through markup. Once it
-    /// holds a value it stays on the instance, and every later OnParametersSetAsync skips the
-    /// lookup and only reruns the switch.
+    /// A parent may set it; blank means "look it up". Once it holds a value it stays on the
+    /// instance, and every later OnParametersSetAsync skips the lookup and only reruns the switch.
     /// </summary>
+    [Parameter]
     public string Language { get; set; }
 
     [Parameter]

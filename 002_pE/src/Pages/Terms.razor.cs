@@ -41,10 +41,10 @@ namespace pE.Pages {
         [Inject] private p11.UI.Services.IMessageBoxService? _messageBoxService { get; set; }
 
         /// <summary>
-        /// This is a plain property, not a parameter. Blank means "look it up". Once the lookup
-        /// fills it, the lookup does not run again for this instance.
+        /// Set by the parent, or blank, which means "look it up". Once the lookup fills it, the
+        /// lookup does not run again for this instance.
         /// </summary>
-        public string? Language { get; set; }
+        [Parameter] public string? Language { get; set; }
         private string[] BodyBlocks { get; set; }
 
         /// <summary>

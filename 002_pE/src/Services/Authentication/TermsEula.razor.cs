@@ -40,8 +40,8 @@ namespace pE.Services.Authentication
         [Parameter] public bool ShowButtons { get; set; } = true;
         [Inject] pE.Services.Dam.IDamBase _dam { get; set; } = default!;
         /// <summary>
-        /// Not a [Parameter], so a parent cannot set it; it is filled in OnParametersSetAsync and
-        /// changed by the select.
+        /// Not a [Parameter], so a parent cannot set it; it is filled in OnParametersSetAsync,
+        /// changed by the select and handed on to Terms and Eula.
         /// </summary>
         public string Language { get; set; } = default!;
 
@@ -120,6 +120,7 @@ namespace pE.Services.Authentication
                         contentBuilder.AddAttribute(34, "style", "max-height: 300px; overflow-y: auto;");
                         contentBuilder.OpenComponent<Terms>(35);
                         contentBuilder.AddComponentParameter(36, "IsHeaderHidden", true);
+                        contentBuilder.AddComponentParameter(73, "Language", Language);
                         contentBuilder.CloseComponent();
                         contentBuilder.CloseElement();
                     }));
@@ -161,6 +162,7 @@ namespace pE.Services.Authentication
                         contentBuilder.AddAttribute(59, "style", "max-height: 300px; overflow-y: auto;");
                         contentBuilder.OpenComponent<Eula>(60);
                         contentBuilder.AddComponentParameter(61, "IsHeaderHidden", true);
+                        contentBuilder.AddComponentParameter(74, "Language", Language);
                         contentBuilder.CloseComponent();
                         contentBuilder.CloseElement();
                     }));

@@ -19,7 +19,9 @@ window.pE_Web = {
         if (navigator.share) await navigator.share({ title: title, text: text });
         else await navigator.clipboard.writeText(text);
     },
-    back: () => history.back(),
+    // Blazor numbers the tab's history entries of this app in history.state._index: back stays in
+    // the app where an earlier page of it is there, and otherwise goes to the start page.
+    back: () => history.state?._index > 0 ? history.back() : Blazor.navigateTo('/'),
     exit: () => window.close(),
     // A browser has no device back button: Escape asks the app to go back.
     registerBack: (ref) => {

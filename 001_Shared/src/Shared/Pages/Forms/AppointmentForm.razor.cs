@@ -533,10 +533,11 @@ namespace Shared.Pages.Forms
                 footer.AddComponentParameter(142, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
                 {
                     AppointmentModal = false;
-                    // Closing clears the date and slot, so reopening this modal starts with an
-                    // empty choice. The barber and hairstyle picks are kept.
+                    // Closing clears the date, the slot and the listed slots, so reopening this
+                    // modal starts with an empty choice. The barber and hairstyle picks are kept.
                     item_edit.RecordDate = default(DateTime);
                     item_edit.SlotStart = 0;
+                    list_appointment = new List<AppointmentModel>();
                 }));
                 footer.CloseComponent();
                 footer.AddMarkupContent(143, "\r\n            ");
