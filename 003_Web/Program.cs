@@ -10,7 +10,8 @@ using pMunus.Web.Components;
 var builder = WebApplication.CreateBuilder(args);
 // The static files of the class libraries (_content/...) are served from the build output too.
 builder.WebHost.UseStaticWebAssets();
-builder.Services.AddRazorComponents().AddInteractiveServerComponents();
+// A chosen photo comes back from the browser as a data URL in one message: a few megabytes.
+builder.Services.AddRazorComponents().AddInteractiveServerComponents().AddHubOptions(options => options.MaximumReceiveMessageSize = 32 * 1024 * 1024);
 builder.Services.AddAuthentication(CookieAuthenticationDefaults.AuthenticationScheme).AddCookie();
 builder.Services.AddAuthorization();
 builder.Services.AddCascadingAuthenticationState();

@@ -162,9 +162,14 @@ public class AccountTests
         revoke.WaitForButton("Lost Authenticator?").Click();
         revoke.WaitForAssertion(() => Assert.True(revoke.FindAll("input").Count >= 9), TimeSpan.FromSeconds(5));
         var fields = revoke.FindAll("input").Skip(6).ToList();
-        fields[0].Input(backup);
+        fields[0].Input("WRONG-BACKUP");
         fields[1].Input("alex@example.com");
         fields[2].Input("barber");
+        revoke.WaitForButton("Reset 2FA").Click();
+        revoke.WaitForAssertion(() => Assert.Contains("Disabling otp/2FA failed.", revoke.Markup), TimeSpan.FromSeconds(5));
+        revoke.WaitForButton("OK").Click();
+
+        revoke.FindAll("input")[6].Input(backup);
         revoke.WaitForButton("Reset 2FA").Click();
 
         revoke.WaitForAssertion(() => Assert.Contains("Two-factor sign-in is reset.", revoke.Markup), TimeSpan.FromSeconds(5));

@@ -1,5 +1,3 @@
-using System.Diagnostics;
-using System.Text.Json;
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using p11.UI;
@@ -29,17 +27,9 @@ public class LegalPagesTests
         Assert.Equal("history.back", BrowserBack("{ _index: 1 }"));
     }
 
-    /// <summary>What pE_Web.back of the app's script does in node, with the given history.state.</summary>
-    private static string BrowserBack(string historyState)
-    {
-        string script = JsonSerializer.Serialize(Path.Combine(AppContext.BaseDirectory, "../../../../002_pE/src/wwwroot/js/pE.js"));
-        var start = new ProcessStartInfo("node", ["-e", $"var window = globalThis; history = {{ state: {historyState}, back: () => console.log('history.back') }}; " +
-            $"Blazor = {{ navigateTo: u => console.log('navigateTo ' + u) }}; eval(require('fs').readFileSync({script}, 'utf8')); pE_Web.back();"]) { RedirectStandardOutput = true };
-        using var node = Process.Start(start)!;
-        string output = node.StandardOutput.ReadToEnd().Trim();
-        node.WaitForExit();
-        return output;
-    }
+    /// <summary>What pE_Web.back of the app's script does with the given history.state.</summary>
+    private static string BrowserBack(string historyState) => BrowserScript.Run(
+        $"history = {{ state: {historyState}, back: () => console.log('history.back') }}; Blazor = {{ navigateTo: u => console.log('navigateTo ' + u) }}", "pE_Web.back();");
 
     [Fact]
     public async Task J05_Privacy_ShowsThePrivacyTextInTheSelectedLanguage()

@@ -2,6 +2,9 @@ using System.Security.Claims;
 using AngleSharp.Dom;
 using Bunit;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.SignalR;
+using Microsoft.Extensions.Options;
 using Microsoft.Extensions.DependencyInjection;
 using p11.UI;
 using pE.Pages;
@@ -70,16 +73,12 @@ public class ScreenTests
     {
         using var host = new WebApiHost();
         using var ctx = SignedIn(host, "1700000000001", "customer");
-        var sharing = ctx.Render(b =>
-        {
-            b.OpenComponent<SharingInfo>(0);
-            b.AddComponentParameter(1, "UnixTS", "1700000000501");
-            b.CloseComponent();
-            b.OpenComponent<P11MessageBox>(2);
-            b.CloseComponent();
-        });
+        var sharing = ctx.RenderWithDialogs<Shared.Pages.Index>();
+        sharing.WaitForButton("Share a task").Click();
+        sharing.WaitForElement("input[type=text]").Input("1700000000501");
 
         sharing.WaitForAssertion(() => Assert.Contains("Alex", sharing.Markup), TimeSpan.FromSeconds(5));
+        sharing.WaitForAssertion(() => Assert.Contains("Share via email, WhatsApp, Viber or other platforms", sharing.Markup), TimeSpan.FromSeconds(5));
         sharing.FindAll("input[type=checkbox]")[0].Change(true);
         Thread.Sleep(300); // the choice is written after a short pause per user
         sharing.FindAll("button").Last(b => b.TextContent.Trim() == "Save").Click();
@@ -101,6 +100,12 @@ public class ScreenTests
         cut.WaitForButton("Save").Click();
 
         Assert.True(SpinWait.SpinUntil(() => host.Query("SELECT ParameterValue FROM AppParameter WHERE ParameterName = 'Nickname' AND AuthUsers_UnixTS = '1700000000002'").SequenceEqual(["Alexander"]), TimeSpan.FromSeconds(5)));
+        // A changed storage location signs out and then reloads the app: the logout form's post
+        // is done before the browser's call returns, so the reload cannot cancel it.
+        Assert.Equal("post /api/logout | to http://localhost/ | returned", BrowserScript.Run(
+            "document = { getElementById: () => ({ action: '/api/logout', submit: () => console.log('submit') }) }; FormData = function () {}; location = { assign: u => console.log('to ' + u) }; " +
+            "fetch = async url => { await new Promise(done => setTimeout(done, 50)); console.log('post ' + url); return { url: 'http://localhost/' }; }",
+            "await pE_Web.submitLogoutForm(); console.log('returned');"));
     }
 
     [Fact]
@@ -139,5 +144,12 @@ public class ScreenTests
         cut.Find("input[type=file]").Change("");
         cut.WaitForAssertion(() => Assert.Contains("data:image/jpeg;base64,", cut.Find("img").GetAttribute("src")), TimeSpan.FromSeconds(5));
         Assert.Equal(true, ctx.JSInterop.Invocations["pE_Web.media.load"].Single().Arguments[1]);
+
+        // The image comes back from the browser in one message to the app's hub: one of a few
+        // megabytes must not drop the connection.
+        using var app = new WebApplicationFactory<pMunus.Web.Components.App>();
+        var hub = typeof(Microsoft.AspNetCore.Components.Server.CircuitOptions).Assembly.GetType("Microsoft.AspNetCore.Components.Server.ComponentHub")!;
+        object options = app.Services.GetRequiredService(typeof(IOptions<>).MakeGenericType(typeof(HubOptions<>).MakeGenericType(hub)));
+        Assert.True(((HubOptions)options.GetType().GetProperty("Value")!.GetValue(options)!).MaximumReceiveMessageSize >= 8 * 1024 * 1024);
     }
 }

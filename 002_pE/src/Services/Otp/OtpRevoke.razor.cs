@@ -34,14 +34,17 @@ namespace pE.Services.Otp
 
         private async Task RevokeAsync((string otpInput, string otpBackupCode, string account, string password) entry)
         {
-            _attempt++;
-            _message = _error = "";
+            // The error box shows its message on its first render only, so it is keyed anew once
+            // the answer is here, as in the sign-in form.
+            _message = "";
             if (string.IsNullOrEmpty(entry.otpBackupCode))
             {
+                _attempt++;
                 _error = Utility.MSG_CODES.no_userotp.ToString();
                 return;
             }
             var answer = await _authentication.Login(new LoginModel { Account = entry.account, Password = entry.password, OtpBackupCode = entry.otpBackupCode });
+            _attempt++;
             _error = answer.out_err;
             if (string.IsNullOrEmpty(_error)) _message = _appState.T("Two-factor sign-in is reset.");
         }
