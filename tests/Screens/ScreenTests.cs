@@ -100,12 +100,13 @@ public class ScreenTests
         cut.WaitForButton("Save").Click();
 
         Assert.True(SpinWait.SpinUntil(() => host.Query("SELECT ParameterValue FROM AppParameter WHERE ParameterName = 'Nickname' AND AuthUsers_UnixTS = '1700000000002'").SequenceEqual(["Alexander"]), TimeSpan.FromSeconds(5)));
-        // A changed storage location signs out and then reloads the app: the logout form's post
-        // is done before the browser's call returns, so the reload cannot cancel it.
+        // A changed storage location signs out through the page's logout form, then reloads the
+        // app: the form's post is done before the browser's call returns, so the reload cannot
+        // cancel it.
         Assert.Equal("post /api/logout | to http://localhost/ | returned", BrowserScript.Run(
-            "document = { getElementById: () => ({ action: '/api/logout', submit: () => console.log('submit') }) }; FormData = function () {}; location = { assign: u => console.log('to ' + u) }; " +
-            "fetch = async url => { await new Promise(done => setTimeout(done, 50)); console.log('post ' + url); return { url: 'http://localhost/' }; }",
-            "await pE_Web.submitLogoutForm(); console.log('returned');"));
+            "p11LibInternal = { log: () => {} }; document = { getElementById: () => ({ action: '/api/logout', submit: () => console.log('submit') }) }; FormData = function () {}; " +
+            "location = { assign: u => console.log('to ' + u) }; fetch = async url => { await new Promise(done => setTimeout(done, 50)); console.log('post ' + url); return { url: 'http://localhost/' }; }",
+            "await pE_Web.submitLogoutForm(); console.log('returned');", cut.Find("script").TextContent));
     }
 
     [Fact]

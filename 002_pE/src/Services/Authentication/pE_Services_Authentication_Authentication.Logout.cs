@@ -46,7 +46,7 @@ namespace pE.Services.Authentication
                     // Wir initialisieren das Objekt, falls es noch nicht existiert
                     window.pE_Web = window.pE_Web || {};
 
-                    window.pE_Web.submitLogoutForm = function () {
+                    window.pE_Web.submitLogoutForm = async function () {
                         const form = document.getElementById('LogoutForm');
                         if (form) {
                             // Sicherer Check für den Logger
@@ -56,7 +56,10 @@ namespace pE.Services.Authentication
                                 console.log("[pE_Web] Submitting LogoutForm (p11LibInternal not found).");
                             }
                         
-                            form.submit();
+                            // Awaited, so that a navigation right after it cannot cancel the post;
+                            // the page then goes where the answer leads.
+                            const response = await fetch(form.action, { method: 'POST', body: new FormData(form) });
+                            window.location.assign(response.url);
                         } else {
                             console.error("[pE_Web][Auth] ERROR: LogoutForm not found.");
                         }
@@ -167,8 +170,8 @@ namespace pE.Services.Authentication
                 await _jsRuntime.InvokeVoidAsync("pE_Web.submitLogoutForm");
             }
 
-            // Runs after the form post or the navigation has been started, so it may run while the
-            // page is already unloading.
+            // Runs after the form post is done or the navigation has been started, so it may run
+            // while the page is already unloading.
             _appState.UpdateIsAppInitialized(false);
             IsLoading = false;
         }

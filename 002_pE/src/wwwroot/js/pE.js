@@ -50,15 +50,6 @@ window.pE_Web = {
         }
     },
     submitForm: (id) => { const form = document.getElementById(id); if (form) form.submit(); },
-    // Posts the form and returns once the sign-out is done, so that a navigation of the app's right
-    // after it cannot cancel the post; then brings the page to where the answer leads.
-    submitLogoutForm: async () => {
-        const form = document.getElementById('LogoutForm');
-        if (window.p11LibInternal) window.p11LibInternal.log('Auth', form ? 'Submitting logout form' : 'Logout form not found');
-        if (!form) return;
-        const response = await fetch(form.action, { method: 'POST', body: new FormData(form) });
-        location.assign(response.url);
-    },
     notifications: {
         timers: {},
         schedule: async (id, title, message, delay) => {
