@@ -146,6 +146,12 @@ public class AccountTests
     [Fact]
     public async Task J30_J28_J29_TwoFactor_SetUp_SignInWithTheCode_ThenResetWithTheBackupCode()
     {
+        // Without the web API no secret is made, and the user is told so.
+        using (var offline = new AppTestContext())
+        {
+            var failed = offline.RenderWithDialogs<OtpSetup>();
+            failed.WaitForAssertion(() => Assert.Equal("Error", failed.Find("div[role=dialog] h5").TextContent), TimeSpan.FromSeconds(5));
+        }
         using var host = new WebApiHost();
         using var ctx = SignedInAlex(host);
 

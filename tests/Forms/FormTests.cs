@@ -66,8 +66,11 @@ public class FormTests
 
         cut.WaitForButton("Alex").Click();
         cut.WaitForButton("Classic cut").Click();
+        cut.WaitForButton("Close").Click();
+        cut.WaitForButton("Classic cut").Click();
         cut.WaitForButton("Save").Click();
 
+        // Closed and opened again, the time dialog holds no day either.
         cut.WaitForAssertion(() => Assert.Contains("Nullable object must have a value.", cut.Markup), TimeSpan.FromSeconds(5));
     }
 
@@ -102,11 +105,26 @@ public class FormTests
         using var ctx = host.App();
         DateTime monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
         DateTime tuesday = monday.AddDays(1), wednesday = monday.AddDays(2);
+        // Monday also works from 08:20 to 17:30: it starts before the afternoon block and ends after it.
+        Assert.Equal("", (await ctx.Services.GetRequiredService<WorktimeCompany>().Save(new WorktimeCompanyModel { RecordDate = monday, AuthUsersExtend_UnixTS = Alex, WorkingStart = 100, WorkingDuration = 110 })).out_err);
         var cut = ctx.RenderWithDialogs<Shared.Pages.WorkingHours>();
 
         cut.WaitForAssertion(() => Assert.Contains(">Alex<", cut.Markup), TimeSpan.FromSeconds(5));
         cut.Find("select").Change(Alex);
         cut.WaitForAssertion(() => Assert.Contains("Tuesday", cut.Markup), TimeSpan.FromSeconds(5));
+        cut.WaitForAssertion(() => Assert.Equal("18", cut.FindAll("select")[2].GetAttribute("value")), TimeSpan.FromSeconds(5));
+        // Opening at 06:00 adds both earlier hours, to each day its own.
+        cut.FindAll("select")[1].Change("6");
+        cut.WaitForButton("Change").Click();
+        IElement Day(int day) => cut.FindAll(".jaltetor-weekly-time-slots > .card")[day];
+        IHtmlCollection<IElement> Hours(int day) => Day(day).QuerySelectorAll(".card-body button");
+        cut.WaitForAssertion(() => Assert.Equal(["06:00", "07:00", "08:00"], Hours(0).Take(3).Select(b => b.TextContent.Trim()[..5])), TimeSpan.FromSeconds(5));
+        // The days are redrawn one after another: a click waits for the drawing to settle.
+        cut.WaitForAssertion(() => Hours(0)[0].Click(), TimeSpan.FromSeconds(5));
+        cut.WaitForAssertion(() => Day(0).QuerySelectorAll("input[type=checkbox]")[1].Change(false), TimeSpan.FromSeconds(5));
+        cut.WaitForAssertion(() => Day(0).QuerySelector("button[aria-label='Accept changes']")!.Click(), TimeSpan.FromSeconds(5));
+        cut.WaitForAssertion(() => Assert.StartsWith("06:00 - 06:05", Day(0).QuerySelector(".badge.bg-danger")!.TextContent), TimeSpan.FromSeconds(5));
+        Assert.DoesNotContain("bg-danger", Hours(1)[0].InnerHtml);
         cut.FindAll("input[type=checkbox]")[1].Change(false);
         cut.WaitForButton("Open the data management settings").Click();
         cut.WaitForButton("Save week").Click();

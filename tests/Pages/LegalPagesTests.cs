@@ -68,6 +68,14 @@ public class LegalPagesTests
     [Fact]
     public async Task J19_ChoosingArabic_StoresTheLanguage_AndTurnsThePageRightToLeft()
     {
+        // On a first visit no language is stored or chosen yet: English, without an error.
+        using (var first = new AppTestContext())
+        {
+            var language = first.RenderWithDialogs<Language>();
+            language.WaitForAssertion(() => Assert.Equal("EN", language.Find("select").GetAttribute("value")), TimeSpan.FromSeconds(5));
+            Assert.Empty(language.FindAll("div[role=dialog]"));
+        }
+
         using var ctx = new AppTestContext();
         await ctx.AppState.LoadTranslations(false, "EN");
         var cut = ctx.Render(b =>

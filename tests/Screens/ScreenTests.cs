@@ -100,6 +100,14 @@ public class ScreenTests
         cut.WaitForButton("Save").Click();
 
         Assert.True(SpinWait.SpinUntil(() => host.Query("SELECT ParameterValue FROM AppParameter WHERE ParameterName = 'Nickname' AND AuthUsers_UnixTS = '1700000000002'").SequenceEqual(["Alexander"]), TimeSpan.FromSeconds(5)));
+        // Declining to save a changed storage location keeps the page open, reloading nothing.
+        var navigation = ctx.Services.GetRequiredService<Bunit.TestDoubles.BunitNavigationManager>();
+        Assert.True(SpinWait.SpinUntil(() => navigation.History.Count == 1, TimeSpan.FromSeconds(5)));
+        cut.FindAll("button.accordion-button").Single(b => b.TextContent.Contains("Storage location")).Click();
+        cut.WaitForElement("select#idStorageLocation", TimeSpan.FromSeconds(5)).Change("1");
+        cut.WaitForButton("Save").Click();
+        cut.WaitForButton("No").Click();
+        Assert.False(SpinWait.SpinUntil(() => navigation.History.Count > 1, TimeSpan.FromSeconds(1)));
         // A changed storage location signs out through the page's logout form, then reloads the
         // app: the form's post is done before the browser's call returns, so the reload cannot
         // cancel it.

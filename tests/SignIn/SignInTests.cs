@@ -107,7 +107,7 @@ public class SignInTests
     }
 
     [Fact]
-    public void J22_LogoutButton_PostsTheLogoutForm()
+    public async Task J22_LogoutButton_PostsTheLogoutForm()
     {
         using var ctx = new AppTestContext();
 
@@ -116,6 +116,12 @@ public class SignInTests
 
         cut.WaitForAssertion(() => Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "pE_Web.submitLogoutForm"), TimeSpan.FromSeconds(5));
         Assert.Equal("/api/logout", cut.Find("form#LogoutForm").GetAttribute("action"));
+
+        // Without its button, the parent signs out through the handler it is handed.
+        Func<Task>? logout = null;
+        var hidden = ctx.Render<AuthenticationLogout>(p => p.Add(x => x.IsButtonHidden, true).Add(x => x.OnExternalLogoutTrigger, handler => { logout = handler; }));
+        await hidden.InvokeAsync(logout!);
+        Assert.Equal(2, ctx.JSInterop.Invocations.Count(i => i.Identifier == "pE_Web.submitLogoutForm"));
     }
 
     private static (AppTestContext ctx, IRenderedComponent<Shared.Routes> cut) StartSignedIn(WebApiHost host)

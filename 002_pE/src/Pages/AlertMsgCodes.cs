@@ -136,6 +136,8 @@ namespace pE.Pages
                 // earlier when a service was missing; the message combines the translated default
                 // text with context derived from the exception message.
                 await _messageBoxService!.ShowOkAsync(_appState!.T("Error"), $"{_appState.T(pE.Utility.Appl.DefaultErrorText)} {pE.Utility.ErrorHelper.GetErrorContext(ex.Message)}");
+                // The parent is told here too, so it does not wait for an alert that never closes.
+                await OnCloseMsg();
             }
         }
 

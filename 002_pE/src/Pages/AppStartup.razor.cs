@@ -483,9 +483,8 @@ namespace pE.Pages
         {
             try
             {
-                // A new object reference is created on each call and never disposed here. It is
-                // separate from _dotNetRef.
-                await _jsRuntime.InvokeVoidAsync("pE_Web.cloudConnectivity.init", DotNetObjectReference.Create(this));
+                // The component's own reference is handed on, so Dispose releases it.
+                await _jsRuntime.InvokeVoidAsync("pE_Web.cloudConnectivity.init", _dotNetRef);
 
                 // Falls bereits verbunden oder ein Verbindungsversuch im Gange ist, nichts weiter tun
                 if (_hubConnection != null)
@@ -568,6 +567,7 @@ namespace pE.Pages
             _initLock.Dispose();
             // 💡 Aufräumen nicht vergessen!
             _dotNetRef?.Dispose();
+            _ = _hubConnection?.DisposeAsync();
         }       
     }
 }

@@ -23,9 +23,9 @@ namespace pE.Pages
                 __builder.AddAttribute(1, "class");
                 __builder.AddAttribute(2, "role", "region");
                 __builder.AddAttribute(3, "aria-labelledby", "impressum-header");
-                // The code is lowercased for the lang attribute, so "EN" becomes "en" and "SRC"
-                // becomes "src".
-                __builder.AddAttribute(4, "lang", this.Language.ToLower());
+                // The code is lowercased for the lang attribute, so "EN" becomes "en"; the Serbian
+                // codes name their script, "SRL" becomes "sr-Latn" and "SRC" becomes "sr-Cyrl".
+                __builder.AddAttribute(4, "lang", this.Language switch { "SRL" => "sr-Latn", "SRC" => "sr-Cyrl", _ => this.Language.ToLower() });
                 __builder.AddAttribute(5, "tabindex", "0");
                 // When the header is hidden, no element with the id "impressum-header" is
                 // rendered.
@@ -108,9 +108,11 @@ namespace pE.Pages
                     }
                     else
                     {
-                        // If the model is null, the message uses fixed text because there is no
-                        // out_err to show. After the user confirms, English is used.
-                        await _messageBoxService.ShowOkAsync(_appState?.T("Error") ?? "Error", _appState?.T(Utility.Appl.DefaultErrorText) + " " + (model != null ? model.out_err : "Unknown: Eula"));
+                        // A box is shown only when the read failed; if the model is null, the
+                        // message uses fixed text because there is no out_err to show. Then
+                        // English is used, as when nothing was stored yet.
+                        if (model == null || !string.IsNullOrEmpty(model.out_err))
+                            await _messageBoxService.ShowOkAsync(_appState?.T("Error") ?? "Error", _appState?.T(Utility.Appl.DefaultErrorText) + " " + (model != null ? model.out_err : "Unknown: Eula"));
                         Language = "EN"; // default
                     }
                 }

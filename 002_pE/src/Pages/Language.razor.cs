@@ -95,11 +95,14 @@ public partial class Language : ComponentBase
                     }
                     else
                     {
-                        // Also reached when nothing was stored yet: an error box is shown, then
-                        // English is used.
-                        await _messageBoxService.ShowOkAsync(_appState?.T("Error") ?? "Error",
-                            _appState?.T(Appl.DefaultErrorText) + " " +
-                            (scalarModel != null ? scalarModel.out_err : "Unknown: Eula"));
+                        // Also reached when nothing was stored yet: English is used, and an error
+                        // box is shown only when the read failed.
+                        if (scalarModel == null || !string.IsNullOrEmpty(scalarModel.out_err))
+                        {
+                            await _messageBoxService.ShowOkAsync(_appState?.T("Error") ?? "Error",
+                                _appState?.T(Appl.DefaultErrorText) + " " +
+                                (scalarModel != null ? scalarModel.out_err : "Unknown: Eula"));
+                        }
                         _selectedLanguage = "EN";
                     }
                 }

@@ -217,10 +217,11 @@ namespace pE.Pages
                 builder.AddAttribute(81, "class", "mb-3 mb-md-0 me-md-4");
                 builder.OpenComponent<P11Checkbox<bool>>(82);
                 builder.AddComponentParameter(83, "Value", IsTextCopyToClipboard);
-                // The switch does not store its new value in IsTextCopyToClipboard. It acts
-                // immediately: on copies the text, off clears the clipboard.
+                // The switch stores its new value in IsTextCopyToClipboard and acts immediately:
+                // on copies the text, off clears the clipboard.
                 builder.AddComponentParameter(84, "ValueChanged", EventCallback.Factory.Create<bool>(this, async (bool val) =>
                 {
+                    IsTextCopyToClipboard = val;
                     await copyTextToClipboard(val);
                 }));
                 builder.AddComponentParameter(85, "Label", _appState.T("Copy text to clipboard"));

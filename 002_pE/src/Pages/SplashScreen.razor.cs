@@ -39,8 +39,8 @@ namespace pE.Pages
         private string cssClassModal = "card border-0 shadow-lg position-relative";
 
         /// <summary>
-        /// Recomputed on every render from ImgSrc. Only the CSS background uses it; the img element
-        /// gets the raw ImgSrc.
+        /// Recomputed on every render from ImgSrc. The CSS background and the img element both use
+        /// it.
         /// </summary>
         private string normalizedImg => NormalizeImageSource(ImgSrc);
 
@@ -152,7 +152,7 @@ namespace pE.Pages
             if (string.IsNullOrWhiteSpace(LogoText))
             {
                 builder.OpenElement(17, "img");
-                builder.AddAttribute(18, "src", ImgSrc);
+                builder.AddAttribute(18, "src", normalizedImg);
                 builder.AddAttribute(19, "alt", ImgAlt);
                 builder.AddAttribute(20, "class", "img-fluid rounded-circle");
                 builder.AddAttribute(21, "style", "object-fit: contain; aspect-ratio: 1/1;");

@@ -26,8 +26,9 @@ public partial class TextToHtml : ComponentBase
             __builder.AddAttribute(1, "class", "card");
             __builder.AddAttribute(2, "role", "region");
             __builder.AddAttribute(3, "aria-labelledby", "policy-header");
-            // Lowercased so "EN" is written as "en" in the lang attribute.
-            __builder.AddAttribute(4, "lang", Language.ToLower());
+            // Lowercased so "EN" is written as "en" in the lang attribute; the Serbian codes name
+            // their script.
+            __builder.AddAttribute(4, "lang", Language switch { "SRL" => "sr-Latn", "SRC" => "sr-Cyrl", _ => Language.ToLower() });
             __builder.AddAttribute(5, "tabindex", "0");
             if (!IsHeaderHidden)
             {
@@ -142,9 +143,10 @@ public partial class TextToHtml : ComponentBase
                     Language = languageResult.out_value_str;
                 else
                 {
-                    await _messageBoxService!.ShowOkAsync(_appState?.T("Error") ?? "Error", $"{_appState?.T(Appl.DefaultErrorText)} {(languageResult != null ? languageResult.out_err : "Unknown: Eula")}", DialogPurpose.Information, "Ok");
-                    // Fall back to English after the error message when stored language lookup
-                    // fails or returns nothing.
+                    if (languageResult == null || !string.IsNullOrEmpty(languageResult.out_err))
+                        await _messageBoxService!.ShowOkAsync(_appState?.T("Error") ?? "Error", $"{_appState?.T(Appl.DefaultErrorText)} {(languageResult != null ? languageResult.out_err : "Unknown: Eula")}", DialogPurpose.Information, "Ok");
+                    // Fall back to English, after the error message when the stored language
+                    // lookup fails, and silently when nothing was stored.
                     Language = "EN";
                 }
             }

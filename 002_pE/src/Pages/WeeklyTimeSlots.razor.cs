@@ -805,8 +805,8 @@ namespace pE.Pages
         }
         /// <summary>
         /// Rebuilds the week from saved blocks. The opening hour comes from the earliest start and
-        /// the closing hour from the end of the latest-starting block, both converted from slots to
-        /// whole hours.
+        /// the closing hour from the latest end of any block, both converted from slots to whole
+        /// hours.
         /// </summary>
         private async Task TransformTimeSlotsToDays(List<TimeSlotsModel> importedTimeSlots)
         {
@@ -819,15 +819,14 @@ namespace pE.Pages
             }).ToList();
             // The caller guarantees at least one item, so FirstOrDefault is not null here.
             int minWorkingStart = importedTimeSlotsClone.OrderBy(x => x.WorkingStart).FirstOrDefault().WorkingStart;
-            // End of the block that starts last, in slots. Example: start 180, duration 12 gives
-            // 192.
-            int maxWorkingStart = importedTimeSlotsClone.OrderByDescending(x => x.WorkingStart).FirstOrDefault().WorkingStart + importedTimeSlotsClone.OrderByDescending(x => x.WorkingStart).FirstOrDefault().WorkingDuration;
+            // Latest end of any block, in slots. Example: start 180, duration 12 gives 192.
+            int maxWorkingStart = importedTimeSlotsClone.Max(x => x.WorkingStart + x.WorkingDuration);
             // Slot to hour with truncation: 96 / 12 gives 8, and 100 / 12 gives 8 as well, so a
             // start inside an hour still shows that whole hour.
             SelectedHoursPerDay.SelectedOpenHours = (int)Math.Truncate((Convert.ToDecimal((minWorkingStart) / 12.0)));
-            // 192 / 12 gives 16. An end of 198 also gives 16, so a block ending mid-hour loses the
-            // part after the full hour. The last button shown is then the hour before closing.
-            SelectedHoursPerDay.SelectedCloseHours = (int)Math.Truncate((Convert.ToDecimal((maxWorkingStart) / 12.0)));
+            // Rounded up: 192 / 12 gives 16, and an end of 198 gives 17, so a block ending mid-hour
+            // keeps its last hour. The last button shown is then the hour before closing.
+            SelectedHoursPerDay.SelectedCloseHours = (int)Math.Ceiling((Convert.ToDecimal((maxWorkingStart) / 12.0)));
             Days.Clear();
             // Generates a fresh template week. Days was cleared just before, so no overwrite
             // confirmation appears unless the check in GenerateDays finds something.
@@ -1001,11 +1000,12 @@ namespace pE.Pages
         {
             try
             {
-                // Neue Buttons anhand der Einstellungen erstellen
-                List<WeeklyButtonsModel> newButtons = await GenerateButtonsPerDay(selectedHoursPerDay);
                 // Alle Tage durchgehen
                 foreach (var day in days)
                 {
+                    // Neue Buttons anhand der Einstellungen erstellen, für jeden Tag eigene, damit
+                    // eine Änderung an einem Tag nicht an allen erscheint
+                    List<WeeklyButtonsModel> newButtons = await GenerateButtonsPerDay(selectedHoursPerDay);
                     // Entfernen nicht benötigter Buttons
                     foreach (var btn in day.List_ButtonsPerDay)
                     {
@@ -1030,10 +1030,10 @@ namespace pE.Pages
                             {
                                 day.List_ButtonsPerDay.Add(nb);
                             }
-                            // Neuer Button ist früher als der erste
-                            else if (nb.ButtonHour < day.List_ButtonsPerDay.First().ButtonHour)
+                            // Neuer Button ist früher als der letzte → vor dem ersten späteren einfügen
+                            else if (nb.ButtonHour < day.List_ButtonsPerDay.Last().ButtonHour)
                             {
-                                day.List_ButtonsPerDay.Insert(0, nb);
+                                day.List_ButtonsPerDay.Insert(day.List_ButtonsPerDay.FindIndex(x => x.ButtonHour > nb.ButtonHour), nb);
                             }
                             // Neuer Button ist später als der letzte
                             else if (nb.ButtonHour > day.List_ButtonsPerDay.Last().ButtonHour)
@@ -1148,9 +1148,10 @@ namespace pE.Pages
                     foreach (var group in workingTime.GroupBy(x => x.Timestamp))
                     {
                        bool IsBreaking = workingTime.Where(x => x.Timestamp == group.Key).FirstOrDefault().IsBreaking;
-                        // The start of the twelfth segment comes out as 59 - 5 = 54, not 55, which
-                        // the closing-hour fix below corrects for the last badge.
-                        var workingTimeHoursFrom = workingTime.Where(x => x.Timestamp == group.Key).FirstOrDefault().Hour.ToString("00") +":"+ (workingTime.Where(x => x.Timestamp == group.Key).FirstOrDefault().TimeSlot- TimeSlot).ToString("00");
+                        // The twelfth segment ends at 59, not 60, so its start is taken from 60:
+                        // 55, not 59 - 5 = 54.
+                        int fromSlot = workingTime.Where(x => x.Timestamp == group.Key).FirstOrDefault().TimeSlot;
+                        var workingTimeHoursFrom = workingTime.Where(x => x.Timestamp == group.Key).FirstOrDefault().Hour.ToString("00") +":"+ ((fromSlot == 59 ? 60 : fromSlot) - TimeSlot).ToString("00");
                         var workingTimeHoursUntil = workingTime.Where(x => x.Timestamp == group.Key).LastOrDefault().Hour.ToString("00") + ":" + (workingTime.Where(x => x.Timestamp == group.Key).LastOrDefault().TimeSlot ).ToString("00");
                         itemDay.Int__List_WorkingTimeDisplay.Add(new WorkingTimeDisplayModel { IsBreaking = IsBreaking,DisplayInfo = IsBreaking ? $"{workingTimeHoursFrom} - {workingTimeHoursUntil}" : $"{workingTimeHoursFrom} - {workingTimeHoursUntil}" });
                     }

@@ -110,7 +110,8 @@ namespace pE.Services.AppState
 
         private async Task HandleSave()
         {
-            await SaveData();
+            // Declining the storage-location question leaves the page as it is, edits included.
+            if (!await SaveData()) return;
             
             if (AutoRedirect)
             {
@@ -173,9 +174,10 @@ namespace pE.Services.AppState
 
         /// <summary>
         /// Only clones flagged Changed are written. If the storage location changed and the user
-        /// declines, nothing is written, and neither logout nor re-initialisation runs.
+        /// declines, nothing is written, neither logout nor re-initialisation runs, and false is
+        /// returned.
         /// </summary>
-        private async Task SaveData()
+        private async Task<bool> SaveData()
         {
             try
             {
@@ -195,10 +197,10 @@ namespace pE.Services.AppState
                                 break;
                             case MessageBoxResult.No:
                                 saveChanges = false;
-                                return;
+                                return false;
                             case MessageBoxResult.None:
                                 saveChanges = false;
-                                return;
+                                return false;
                         }
                     }
 
@@ -348,6 +350,7 @@ namespace pE.Services.AppState
                     // logout instead.
                     await _appInitializer.InitializeAfterSavingAsync();
                 }
+                return true;
             }
             catch (Exception ex)
             {

@@ -47,9 +47,12 @@ namespace pE.Services.Authentication
 
         /// <summary>
         /// Each panel has its own expanded flag, so Terms and EULA open and close independently.
+        /// Both start as IsInitiallyOpen says.
         /// </summary>
         bool _isExpanded = false;
         bool _isExpanded2 = false;
+
+        protected override void OnInitialized() => _isExpanded = _isExpanded2 = IsInitiallyOpen;
 
         protected override void BuildRenderTree(RenderTreeBuilder __builder)
         {

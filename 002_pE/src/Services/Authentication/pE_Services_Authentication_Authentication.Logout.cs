@@ -99,7 +99,7 @@ namespace pE.Services.Authentication
         [Parameter] public bool UseNativeFeatures { get; set; } = false;
         [Parameter] public bool IsLoading { get; set; } = false;
         [Parameter] public EventCallback OnLogout { get; set; }
-        [Parameter] public EventCallback OnExternalLogoutTrigger { get; set; } // Für externe Trigger
+        [Parameter] public EventCallback<Func<Task>> OnExternalLogoutTrigger { get; set; } // Für externe Trigger
         /// <summary>
         /// The button text defaults to "/", so callers are expected to pass their own label.
         /// </summary>
@@ -110,13 +110,13 @@ namespace pE.Services.Authentication
 
         protected override void OnInitialized()
         {
-            // When the button is hidden and the caller wired an external trigger, the trigger is
-            // replaced with this component's logout handler. An unwired trigger stays empty.
+            // When the button is hidden and the caller wired an external trigger, the caller is
+            // handed this component's logout handler to call. An unwired trigger stays empty.
             if (IsButtonHidden)
             {
                 if (OnExternalLogoutTrigger.HasDelegate == true)
                 {
-                    OnExternalLogoutTrigger = EventCallback.Factory.Create(this, OnLogoutClicked);
+                    _ = OnExternalLogoutTrigger.InvokeAsync(OnLogoutClicked);
                 }
             }
         }

@@ -442,8 +442,9 @@ namespace pE.Services.Otp
         }
 
         /// <summary>
-        /// Shows the waiting message for 2 seconds before comparing with Pin. A wrong PIN keeps its
-        /// error visible for another 2 seconds. Either way the input and messages are then cleared.
+        /// Shows the waiting message for 2 seconds before comparing with Pin. A wrong or empty PIN
+        /// keeps its error visible for 2 seconds. Either way the input and messages are then
+        /// cleared.
         /// </summary>
         private async Task PinInput()
         {
@@ -466,7 +467,11 @@ namespace pE.Services.Otp
                     await Task.Delay(2000);
                 }
 
-            } else _otpErrorMessage = _appState.T("Please enter your PIN.");
+            } else {
+                _otpErrorMessage = _appState.T("Please enter your PIN.");
+                StateHasChanged();
+                await Task.Delay(2000);
+            }
 
             PinValue = string.Empty;
             _otpErrorMessage = null; _infoMessage = null;

@@ -97,12 +97,11 @@ public class OtpSetup : ComponentBase
             builder.CloseComponent();
             builder.OpenComponent<P11Button>(35);
             builder.AddComponentParameter(36, "ButtonVariant", (ButtonVariant?)ButtonVariant.Secondary);
-            // The success toast is awaited before the copy, so it appears even if copying then
-            // fails.
+            // The success toast follows the copy, so it appears only once copying succeeded.
             builder.AddComponentParameter(37, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, async () =>
             {
-                await _toastService.ShowSuccessAsync(_appState.T("Copied to clipboard!"), _appState.T("Info"), 5000, true, ToastPosition.BottomRight);
                 await CopyToClipboard(SetupData.OtpUri);
+                await _toastService.ShowSuccessAsync(_appState.T("Copied to clipboard!"), _appState.T("Info"), 5000, true, ToastPosition.BottomRight);
             }));
             builder.AddComponentParameter(38, "IconClass", "bi bi-clipboard");
             builder.AddComponentParameter(39, "AriaLabel", _appState.T("Copy URI"));
@@ -133,8 +132,8 @@ public class OtpSetup : ComponentBase
             builder.AddComponentParameter(59, "ButtonVariant", (ButtonVariant?)ButtonVariant.Secondary);
             builder.AddComponentParameter(60, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, async () =>
             {
-                await _toastService.ShowSuccessAsync(_appState.T("Copied to clipboard!"), _appState.T("Info"), 5000, true, ToastPosition.BottomRight);
                 await CopyToClipboard(SetupData.BackupCode);
+                await _toastService.ShowSuccessAsync(_appState.T("Copied to clipboard!"), _appState.T("Info"), 5000, true, ToastPosition.BottomRight);
             }));
             builder.AddComponentParameter(61, "IconClass", "bi bi-clipboard");
             builder.AddComponentParameter(62, "AriaLabel", _appState.T("Copy backup code"));
@@ -213,8 +212,8 @@ public class OtpSetup : ComponentBase
 
             var otpResult = await _platform.GenerateOtpAsync(otpParams);
 
-            // A null result, a non-empty err or a null secret all fall through silently with no
-            // message box; only a QR failure reports an error to the user.
+            // A null result, a non-empty err or a null secret report an error to the user, as a
+            // QR failure does.
             if (otpResult != null && string.IsNullOrEmpty(otpResult.err) && otpResult.secret != null)
             {
                 // 3. Generate QR code frontend
@@ -238,6 +237,10 @@ public class OtpSetup : ComponentBase
                 {
                     await _messageBoxService.ShowOkAsync(_appState.T("Error"), _appState.T(Utility.Appl.DefaultErrorText) + " " + qrResult.err);
                 }
+            }
+            else
+            {
+                await _messageBoxService.ShowOkAsync(_appState.T("Error"), _appState.T(Utility.Appl.DefaultErrorText) + " " + otpResult?.err);
             }
         }
         IsLoading = false;

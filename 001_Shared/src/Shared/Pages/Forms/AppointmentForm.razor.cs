@@ -184,8 +184,9 @@ namespace Shared.Pages.Forms
             {
                 // The picked date is never allowed to lie before today: an earlier date is
                 // replaced with today's date on the shared item_edit before the query runs, so the
-                // later save uses the moved date as well.
-                if (item.RecordDate.Value.Date < DateTime.Now.Date)
+                // later save uses the moved date as well. A cleared date stays empty, and the load
+                // then lists no slots.
+                if (item.RecordDate?.Date < DateTime.Now.Date)
                 {
                     item.RecordDate = DateTime.Now.Date;
                 }
@@ -535,7 +536,7 @@ namespace Shared.Pages.Forms
                     AppointmentModal = false;
                     // Closing clears the date, the slot and the listed slots, so reopening this
                     // modal starts with an empty choice. The barber and hairstyle picks are kept.
-                    item_edit.RecordDate = default(DateTime);
+                    item_edit.RecordDate = null;
                     item_edit.SlotStart = 0;
                     list_appointment = new List<AppointmentModel>();
                 }));
