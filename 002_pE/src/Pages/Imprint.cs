@@ -23,9 +23,8 @@ namespace pE.Pages
                 __builder.AddAttribute(1, "class");
                 __builder.AddAttribute(2, "role", "region");
                 __builder.AddAttribute(3, "aria-labelledby", "impressum-header");
-                // The code is lowercased for the lang attribute, so "EN" becomes "en"; the Serbian
-                // codes name their script, "SRL" becomes "sr-Latn" and "SRC" becomes "sr-Cyrl".
-                __builder.AddAttribute(4, "lang", this.Language switch { "SRL" => "sr-Latn", "SRC" => "sr-Cyrl", _ => this.Language.ToLower() });
+                // "EN" becomes "en", "SRC" becomes "sr-Cyrl".
+                __builder.AddAttribute(4, "lang", Utility.TranslationLanguages.HtmlLang(this.Language));
                 __builder.AddAttribute(5, "tabindex", "0");
                 // When the header is hidden, no element with the id "impressum-header" is
                 // rendered.

@@ -26,9 +26,8 @@ public partial class TextToHtml : ComponentBase
             __builder.AddAttribute(1, "class", "card");
             __builder.AddAttribute(2, "role", "region");
             __builder.AddAttribute(3, "aria-labelledby", "policy-header");
-            // Lowercased so "EN" is written as "en" in the lang attribute; the Serbian codes name
-            // their script.
-            __builder.AddAttribute(4, "lang", Language switch { "SRL" => "sr-Latn", "SRC" => "sr-Cyrl", _ => Language.ToLower() });
+            // Lowercased so "EN" is written as "en" in the lang attribute.
+            __builder.AddAttribute(4, "lang", TranslationLanguages.HtmlLang(Language));
             __builder.AddAttribute(5, "tabindex", "0");
             if (!IsHeaderHidden)
             {

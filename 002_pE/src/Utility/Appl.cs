@@ -62,6 +62,9 @@ namespace pE.Utility
             { "AR", "العربية" }, { "ZH", "中文" }, { "HI", "हिन्दी" }, { "ES", "Español" },
             { "ID", "Bahasa Indonesia" }, { "PT", "Português" }, { "SRL", "Srpski (latinica)" }, { "SRC", "Српски (ћирилица)" }
         };
+
+        /// <summary>A code as a lang attribute: lowercased, "EN" gives "en"; the Serbian codes name their script.</summary>
+        public static string HtmlLang(string code) => code switch { "SRL" => "sr-Latn", "SRC" => "sr-Cyrl", _ => code.ToLower() };
     }
 
     /// <summary>
