@@ -1,6 +1,7 @@
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.JSInterop;
 using p11.UI;
 using pE.Pages;
 using pE.Services.AppInitializer;
@@ -23,6 +24,24 @@ public class StartTests
         cut.WaitForAssertion(() => Assert.Contains("href=\"imprint\"", cut.Markup), TimeSpan.FromSeconds(15));
         Assert.Equal(APP_LOADING_STATUS.READY, ctx.AppState.AppLoadingStatus);
         Assert.True(ctx.AppState.IsRootPageLoaded);
+        Assert.False(ctx.AppState.IsCloudConnected);
+    }
+
+    [Fact]
+    public void J00_Routes_KeepTheCloudConnectionAndTheBrowserSignal_AfterAppStartupHasLeftTheTree()
+    {
+        using var host = new WebApiHost();
+        using var ctx = host.App();
+        ctx.SetRendererInfo(new RendererInfo("Server", true));
+        ctx.JSInterop.Setup<bool>("eval", _ => true).SetResult(true);
+
+        var cut = ctx.Render<Shared.Routes>();
+
+        cut.WaitForAssertion(() => Assert.Empty(cut.FindComponents<AppStartup>()), TimeSpan.FromSeconds(15));
+        Thread.Sleep(1000);
+        Assert.True(ctx.AppState.IsCloudConnected);
+        var browser = Assert.IsType<DotNetObjectReference<AppStartup>>(ctx.JSInterop.Invocations["pE_Web.cloudConnectivity.init"].Single().Arguments[0]);
+        browser.Value.OnBrowserInternetChanged(false);
         Assert.False(ctx.AppState.IsCloudConnected);
     }
 

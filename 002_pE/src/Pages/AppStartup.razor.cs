@@ -483,8 +483,9 @@ namespace pE.Pages
         {
             try
             {
-                // The component's own reference is handed on, so Dispose releases it.
-                await _jsRuntime.InvokeVoidAsync("pE_Web.cloudConnectivity.init", _dotNetRef);
+                // A new object reference is created on each call and never disposed here. It is
+                // separate from _dotNetRef.
+                await _jsRuntime.InvokeVoidAsync("pE_Web.cloudConnectivity.init", DotNetObjectReference.Create(this));
 
                 // Falls bereits verbunden oder ein Verbindungsversuch im Gange ist, nichts weiter tun
                 if (_hubConnection != null)
@@ -567,7 +568,6 @@ namespace pE.Pages
             _initLock.Dispose();
             // 💡 Aufräumen nicht vergessen!
             _dotNetRef?.Dispose();
-            _ = _hubConnection?.DisposeAsync();
         }       
     }
 }
