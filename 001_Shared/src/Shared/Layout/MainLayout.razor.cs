@@ -13,7 +13,6 @@ using pE.Services.Platform;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using System.Threading.Tasks;
 using Utility.Banners;
 
 namespace Shared.Layout

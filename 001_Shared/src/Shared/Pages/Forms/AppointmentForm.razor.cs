@@ -60,15 +60,11 @@ namespace Shared.Pages.Forms
         [Inject] IToastService _toastService { get; set; } = default!;
 
 
-        //-------------
-        //Repositories
-        //A. Database
-        //1. Db
+        // Data services
         [Inject] AuthUsersExtend _authuserextendService { get; set; } = default!;
         [Inject] UserHairstyle _userhairstyleService { get; set; } = default!;
         [Inject] Appointment _appointmentService { get; set; } = default!;
         [Inject] Hairstyle _hairstyleService { get; set; } = default!;
-        //B. Others
         [Inject] NavigationManager Navigation { get; set; } = default!;
 
         #endregion block | End Services
@@ -193,14 +189,14 @@ namespace Shared.Pages.Forms
 
                 // list_appointment is replaced as a whole, and it feeds the slot buttons in the
                 // time modal, where each entry's SlotStart becomes one option.
-                var o_license = await _appointmentService.LoadByRecordDate(item);
-                if (o_license != null && o_license.out_list != null)
+                var o_appointment = await _appointmentService.LoadByRecordDate(item);
+                if (o_appointment != null && o_appointment.out_list != null)
                 {
-                    list_appointment = o_license.out_list;
+                    list_appointment = o_appointment.out_list;
                 }
                 else
                 {
-                    string error = o_license?.out_err ?? "";
+                    string error = o_appointment?.out_err ?? "";
                     await _messageBoxService.ShowOkAsync(
                     _appState.T("Error"),
                     _appState.T("An unexpected error occurred.") + (string.IsNullOrEmpty(error) ? "" : " " + _appState.T("Description") + ": " + error),
@@ -266,9 +262,9 @@ namespace Shared.Pages.Forms
         /// <summary>
         /// Each modal gets a fixed Id for the lifetime of this component instance.
         /// </summary>
-        Guid guidModalEx2_3 = Guid.NewGuid();
-        Guid guidModalEx2_4 = Guid.NewGuid();
-        Guid guidModalEx2_5 = Guid.NewGuid();
+        Guid guidModalHairstyle = Guid.NewGuid();
+        Guid guidModalTime = Guid.NewGuid();
+        Guid guidModalConfirm = Guid.NewGuid();
 
         #region block | Layout
 
@@ -348,7 +344,7 @@ namespace Shared.Pages.Forms
             builder.AddComponentParameter(37, "NativeDevice", _appState.NativeDeviceType);
             builder.AddComponentParameter(38, "Title", _appState.T("Booking: Select hairstyle"));
             builder.AddComponentParameter(39, "IsFullScreen", true);
-            builder.AddComponentParameter(40, "Id", guidModalEx2_3);
+            builder.AddComponentParameter(40, "Id", guidModalHairstyle);
             builder.AddComponentParameter(41, "ShowHeaderSeparator", true);
             builder.AddComponentParameter(42, "CloseButtonText", "Back");
             builder.AddComponentParameter(43, "CloseButtonIconCss", "bi bi-chevron-left");
@@ -429,7 +425,7 @@ namespace Shared.Pages.Forms
                             card.OpenElement(90, "div");
                             card.AddAttribute(91, "class", "text-nowrap");
                             card.AddMarkupContent(92, "<i class=\"bi bi-tag me-1 text-accent\"></i>");
-                            card.AddContent(93, (object)item.Price);
+                            card.AddContent(93, item.Price);
                             card.AddContent(94, " RSD");
                             card.CloseElement();
                             card.AddMarkupContent(95, "\r\n                                                        ");
@@ -438,7 +434,7 @@ namespace Shared.Pages.Forms
                             card.AddMarkupContent(98, "<i class=\"bi bi-clock me-1 text-accent\"></i>");
                             // Duration is stored as a number of 5-minute slots, the same unit
                             // FormatSlotToTime uses; for example, 9 shows as 45 min.
-                            card.AddContent(99, (object)(item.HairstyleDuration * 5));
+                            card.AddContent(99, item.HairstyleDuration * 5);
                             card.AddContent(100, " min");
                             card.CloseElement();
                             card.CloseElement();
@@ -462,7 +458,7 @@ namespace Shared.Pages.Forms
             builder.OpenComponent<P11ModalNative>(102);
             builder.AddComponentParameter(103, "NativeDevice", _appState.NativeDeviceType);
             builder.AddComponentParameter(104, "Title", _appState.T("Booking: Select time"));
-            builder.AddComponentParameter(105, "Id", guidModalEx2_4);
+            builder.AddComponentParameter(105, "Id", guidModalTime);
             builder.AddComponentParameter(106, "ShowHeaderSeparator", true);
             builder.AddComponentParameter(107, "CloseButtonText", "Back");
             builder.AddComponentParameter(108, "CloseButtonIconCss", "bi bi-chevron-left");
@@ -564,7 +560,7 @@ namespace Shared.Pages.Forms
             builder.OpenComponent<P11ModalNative>(150);
             builder.AddComponentParameter(151, "NativeDevice", _appState.NativeDeviceType);
             builder.AddComponentParameter(152, "Title", _appState.T("Confirm Appointment"));
-            builder.AddComponentParameter(153, "Id", guidModalEx2_5);
+            builder.AddComponentParameter(153, "Id", guidModalConfirm);
             builder.AddComponentParameter(154, "ShowHeaderSeparator", true);
             builder.AddComponentParameter(155, "CloseButtonText", "Back");
             builder.AddComponentParameter(156, "CloseButtonIconCss", "bi bi-chevron-left");
@@ -691,7 +687,7 @@ namespace Shared.Pages.Forms
                 body.AddMarkupContent(234, "\r\n                    ");
                 body.OpenElement(235, "span");
                 body.AddAttribute(236, "class", "price-amount");
-                body.AddContent(237, (object)userHairstyle.Price);
+                body.AddContent(237, userHairstyle.Price);
                 body.AddContent(238, " RSD");
                 body.CloseElement();
                 body.CloseElement();
@@ -708,7 +704,7 @@ namespace Shared.Pages.Forms
                 body.OpenElement(247, "span");
                 body.AddAttribute(248, "class", "price-amount");
                 // HairstyleDuration is counted in 5-minute slots, so a value of 6 shows as 30 min.
-                body.AddContent(249, (object)(userHairstyle.HairstyleDuration * 5));
+                body.AddContent(249, userHairstyle.HairstyleDuration * 5);
                 body.AddContent(250, " min");
                 body.CloseElement();
                 body.CloseElement();

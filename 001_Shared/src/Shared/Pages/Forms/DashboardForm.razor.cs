@@ -58,7 +58,7 @@ namespace Shared.Pages.Forms
         [Inject]
         private AuthUsersExtend _authuserextendService { get; set; } = default!;
         [Inject]
-        private WorktimeCompany _WorktimeCompanyService { get; set; } = default!;
+        private WorktimeCompany _worktimeCompanyService { get; set; } = default!;
         [Inject]
         private Hairstyle _hairstyleService { get; set; } = default!;
         [Inject]
@@ -107,7 +107,7 @@ namespace Shared.Pages.Forms
         #region Methods
 
         /// <summary>
-        /// The loads run only on first render and in this order. CalculateDate looks up prices and
+        /// The loads run only on first render and in this order. CalculateTotals looks up prices and
         /// durations in list_userhairstyle, so that list must be filled before LoadByPeriod runs. A
         /// failed load shows a message and leaves the earlier list in place, and the later steps
         /// still run.
@@ -118,7 +118,7 @@ namespace Shared.Pages.Forms
             {
                 await LoadUserHairstyle();
                 await LoadBarber();
-                // LoadByPeriod calls LoadOccupancy, which calls CalculateDate. The totals are
+                // LoadByPeriod calls LoadOccupancy, which calls CalculateTotals. The totals are
                 // therefore recomputed only when both the appointment and worktime loads return a
                 // list; otherwise the cards keep their previous values.
                 await LoadByPeriod();
@@ -133,7 +133,7 @@ namespace Shared.Pages.Forms
         /// It must run after all three lists are loaded for the same barber and period. The totals
         /// are reset first, so repeated filter changes do not accumulate.
         /// </summary>
-        private async Task CalculateDate()
+        private async Task CalculateTotals()
         {
             TotalDuration = 0;
             TotalAppointment = 0;
@@ -149,7 +149,6 @@ namespace Shared.Pages.Forms
                 int _price = list_userhairstyle.FirstOrDefault(h => h.UnixTS == _item.UserHairstyle_UnixTS)?.Price ?? 0;
                 TotalPrice += _price;
                 TotalDuration += _duration;
-                _duration = 0;
                 TotalAppointment++;
             }
 
@@ -251,11 +250,11 @@ namespace Shared.Pages.Forms
         {
             try
             {
-                ReadModel<WorktimeCompanyModel> _result = await _WorktimeCompanyService.LoadByPeriod(SelectedBarber, SelectedPeriod);
+                ReadModel<WorktimeCompanyModel> _result = await _worktimeCompanyService.LoadByPeriod(SelectedBarber, SelectedPeriod);
                 if (_result != null && _result.out_list != null)
                 {
                     list_worktime = _result.out_list;
-                    await CalculateDate();
+                    await CalculateTotals();
                 }
                 else
                 {
@@ -277,8 +276,7 @@ namespace Shared.Pages.Forms
         {
             try
             {
-                ReadModel<ChartHairstyleModel> result_ChartHairstyle = new();
-                result_ChartHairstyle = await _appointmentService.LoadChartHairstyle(SelectedBarber, SelectedPeriod);
+                ReadModel<ChartHairstyleModel> result_ChartHairstyle = await _appointmentService.LoadChartHairstyle(SelectedBarber, SelectedPeriod);
                 // An out_err message is reported even when out_list is present. Either way
                 // GenerateCharts still runs, and it skips only a null list.
                 if (result_ChartHairstyle == null || result_ChartHairstyle.out_list == null || !string.IsNullOrEmpty(result_ChartHairstyle.out_err))
@@ -311,7 +309,7 @@ namespace Shared.Pages.Forms
         {
             try
             {
-                // 1. Logic & Data Preparation
+                // Data preparation
                 if (result_ChartHairstyle != null && result_ChartHairstyle.out_list != null)
                 {
                     // Sort ascending by value to make the bar chart cleaner
@@ -338,12 +336,12 @@ namespace Shared.Pages.Forms
                     }
 
 
-                    // 2. THEMING: Primary Color Bars & Rounded Edges
+                    // Theming: primary color bars and rounded edges
                     if (_configChartCountOfOrder.Data.Datasets.Count > 0)
                     {
                         var dataset = _configChartCountOfOrder.Data.Datasets[0];
 
-                        // Use your Copper/Gold primary color for bars
+                        // The copper/gold primary color for the bars
                         dataset.SetStyle("backgroundColor", "#D4A373");
                         dataset.SetStyle("borderColor", "#B08151");
                         dataset.SetStyle("borderWidth", 1);
@@ -353,11 +351,11 @@ namespace Shared.Pages.Forms
                         dataset.SetStyle("hoverBorderColor", "#ffffff");
                         dataset.SetStyle("hoverBorderWidth", 2);
 
-                        // Match your browser stylesheet fields
+                        // Rounded like the stylesheet's fields
                         dataset.SetStyle("borderRadius", 4);
                     }
 
-                    // 3. THEMING: Clean up Grid lines for Dark Mode
+                    // Theming: faint grid lines for dark mode
                     _configChartCountOfOrder.SetOption("scales.y.grid.color", "rgba(255, 255, 255, 0.08)"); // Very faint
                     _configChartCountOfOrder.SetOption("scales.y.grid.drawBorder", false);
 
@@ -372,7 +370,7 @@ namespace Shared.Pages.Forms
                     _configChartCountOfOrder.SetOption("maintainAspectRatio", false);
                     _configChartCountOfOrder.SetOption("animation.duration", 1000);
 
-                    // THEMING: Labels & Axis Text
+                    // Theming: labels and axis text
                     _configChartCountOfOrder.SetOption("scales.x.ticks.color", "#a0aec0");
                     _configChartCountOfOrder.SetOption("scales.x.ticks.font.size", 12);
                     _configChartCountOfOrder.SetOption("scales.x.grid.display", false);
@@ -387,7 +385,7 @@ namespace Shared.Pages.Forms
                     _configChartCountOfOrder.SetOption("scales.y.grid.color", "rgba(255, 255, 255, 0.05)");
                     _configChartCountOfOrder.SetOption("scales.y.grid.lineWidth", 1);
 
-                    // THEMING: Modern Legend & Tooltips
+                    // Theming: legend and tooltips
                     _configChartCountOfOrder.SetOption("plugins.legend.display", true);
                     _configChartCountOfOrder.SetOption("plugins.legend.position", "top");
                     _configChartCountOfOrder.SetOption("plugins.legend.labels.color", "#ffffff");

@@ -159,9 +159,9 @@ namespace Shared.Services.Db
 
                 // The match needs both the hairstyle key and the staff key, because a hairstyle is
                 // looked up per staff member. With no match the duration sent is 0.
-                var temp_list_userhairstyle = list_userhairstyle.FirstOrDefault(h => h.UnixTS == item.UserHairstyle_UnixTS && h.AuthUsersExtend_UnixTS == item.AuthUsersExtend_UnixTS);
+                var userHairstyle = list_userhairstyle.FirstOrDefault(h => h.UnixTS == item.UserHairstyle_UnixTS && h.AuthUsersExtend_UnixTS == item.AuthUsersExtend_UnixTS);
 
-                int HairstyleDuration = temp_list_userhairstyle?.HairstyleDuration ?? 0;
+                int HairstyleDuration = userHairstyle?.HairstyleDuration ?? 0;
 
                 // The date is formatted as yyyy-MM-dd, for example 2 March becomes "....-03-02".
                 // The duration is sent as plain integer text.
