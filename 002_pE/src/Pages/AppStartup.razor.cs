@@ -379,14 +379,14 @@ namespace pE.Pages
             {
                 // The dialog itself saves with SaveDirectly. The result is true only when the user
                 // saved and accepted the terms.
-                bool _succAndAccepted = await _messageBoxService.ShowAsync<AuthenticationTermsEula, bool>(
+                bool accepted = await _messageBoxService.ShowAsync<AuthenticationTermsEula, bool>(
                     new { SaveDirectly = true, IsReadOnly = false, ShowButtons = true }, //true = speichert direkt in den Dialog
                     _appState.T("Terms/Conditions/EULA"),
                     null,
                     true
                 );
 
-                if (_succAndAccepted)
+                if (accepted)
                 {
                     // ☑️ Den aufrufenden Dialog-Code updaten
                     Dictionary<string, string> _queryParameters = new()

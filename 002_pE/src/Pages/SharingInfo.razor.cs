@@ -331,8 +331,8 @@ namespace pE.Pages
                 {
                     // When the read itself returns no error text, the case name is shown so the
                     // failing query can still be identified.
-                    string sErr1 = readModels != null && !string.IsNullOrEmpty(readModels.out_err) ? readModels.out_err : "Select>>SharingUsers";
-                    await _messageBoxService.ShowOkAsync(_appState.T("Error"), $"{_appState.T(Appl.DefaultErrorText)} {sErr1}");
+                    string error = readModels != null && !string.IsNullOrEmpty(readModels.out_err) ? readModels.out_err : "Select>>SharingUsers";
+                    await _messageBoxService.ShowOkAsync(_appState.T("Error"), $"{_appState.T(Appl.DefaultErrorText)} {error}");
                 }
             }
             catch (Exception e)
@@ -367,8 +367,8 @@ namespace pE.Pages
                 else
                 {
                     // As with the read, an empty error falls back to the case name.
-                    string sErr1 = scalarModel != null && !string.IsNullOrEmpty(scalarModel.out_err) ? scalarModel.out_err : "Save>>AuthUsersTodo";
-                    await _messageBoxService.ShowOkAsync(_appState.T("Error"), $"{_appState.T(Appl.DefaultErrorText)} {sErr1}");
+                    string error = scalarModel != null && !string.IsNullOrEmpty(scalarModel.out_err) ? scalarModel.out_err : "Save>>AuthUsersTodo";
+                    await _messageBoxService.ShowOkAsync(_appState.T("Error"), $"{_appState.T(Appl.DefaultErrorText)} {error}");
                 }
 
             }

@@ -750,17 +750,17 @@ namespace pE.Pages
                     // Slots outside the generated hours stay false, so hours before opening and
                     // after closing count as free time.
                     bool[] slots = new bool[totalSlotsPerDay];
-                    foreach (var itemB in item.List_ButtonsPerDay)
+                    foreach (var button in item.List_ButtonsPerDay)
                     {
                         // Hour h covers slots h*12 to h*12+11. The bound check keeps a 24:00 hour
                         // from writing past slot 287.
-                        int sstartHour = itemB.ButtonHour * 12;
+                        int firstSlot = button.ButtonHour * 12;
                         for (int i = 0; i < 12; i++)
                         {
-                            int slotIndex = sstartHour + i;
+                            int slotIndex = firstSlot + i;
                             if (slotIndex < totalSlotsPerDay)
                             {
-                                slots[slotIndex] = itemB.SlotStatus[i];
+                                slots[slotIndex] = button.SlotStatus[i];
                             }
                         }
                     }

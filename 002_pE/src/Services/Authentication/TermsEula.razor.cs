@@ -49,10 +49,10 @@ namespace pE.Services.Authentication
         /// Each panel has its own expanded flag, so Terms and EULA open and close independently.
         /// Both start as IsInitiallyOpen says.
         /// </summary>
-        bool _isExpanded = false;
-        bool _isExpanded2 = false;
+        bool _isTermsExpanded = false;
+        bool _isEulaExpanded = false;
 
-        protected override void OnInitialized() => _isExpanded = _isExpanded2 = IsInitiallyOpen;
+        protected override void OnInitialized() => _isTermsExpanded = _isEulaExpanded = IsInitiallyOpen;
 
         protected override void BuildRenderTree(RenderTreeBuilder __builder)
         {
@@ -96,8 +96,8 @@ namespace pE.Services.Authentication
                     hoverBuilder.AddComponentParameter(18, "HeaderBackgroundClass", "accordion-item");
                     hoverBuilder.AddComponentParameter(19, "ToggleButtonPosition", IconPosition.Right);
                     hoverBuilder.AddComponentParameter(20, "HeaderTextVariant", LabelVariant.Title);
-                    hoverBuilder.AddComponentParameter(21, "IsExpanded", _isExpanded);
-                    hoverBuilder.AddComponentParameter(22, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, value => _isExpanded = value));
+                    hoverBuilder.AddComponentParameter(21, "IsExpanded", _isTermsExpanded);
+                    hoverBuilder.AddComponentParameter(22, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, value => _isTermsExpanded = value));
                     hoverBuilder.AddAttribute(23, "HeaderContent", (RenderFragment)(headerBuilder =>
                     {
                         headerBuilder.OpenComponent<P11Button>(24);
@@ -106,7 +106,7 @@ namespace pE.Services.Authentication
                         headerBuilder.AddComponentParameter(27, "Title", "Open");
                         // The header button toggles the same flag that IsExpandedChanged sets, so
                         // the panel and its header stay in step.
-                        headerBuilder.AddComponentParameter(28, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _isExpanded = !_isExpanded; }));
+                        headerBuilder.AddComponentParameter(28, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _isTermsExpanded = !_isTermsExpanded; }));
                         headerBuilder.AddAttribute(29, "ChildContent", (RenderFragment)(textBuilder =>
                         {
                             textBuilder.OpenElement(30, "span");
@@ -142,15 +142,15 @@ namespace pE.Services.Authentication
                     hoverBuilder.AddComponentParameter(43, "HeaderBackgroundClass", "accordion-item");
                     hoverBuilder.AddComponentParameter(44, "ToggleButtonPosition", IconPosition.Right);
                     hoverBuilder.AddComponentParameter(45, "HeaderTextVariant", LabelVariant.Title);
-                    hoverBuilder.AddComponentParameter(46, "IsExpanded", _isExpanded2);
-                    hoverBuilder.AddComponentParameter(47, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, value => _isExpanded2 = value));
+                    hoverBuilder.AddComponentParameter(46, "IsExpanded", _isEulaExpanded);
+                    hoverBuilder.AddComponentParameter(47, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, value => _isEulaExpanded = value));
                     hoverBuilder.AddAttribute(48, "HeaderContent", (RenderFragment)(headerBuilder =>
                     {
                         headerBuilder.OpenComponent<P11Button>(49);
                         headerBuilder.AddComponentParameter(50, "ButtonVariant", ButtonVariant.None);
                         headerBuilder.AddComponentParameter(51, "CssClass", "col-12 jaltetor-glass");
                         headerBuilder.AddComponentParameter(52, "Title", "Open");
-                        headerBuilder.AddComponentParameter(53, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _isExpanded2 = !_isExpanded2; }));
+                        headerBuilder.AddComponentParameter(53, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _isEulaExpanded = !_isEulaExpanded; }));
                         headerBuilder.AddAttribute(54, "ChildContent", (RenderFragment)(textBuilder =>
                         {
                             textBuilder.OpenElement(55, "span");
